@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Entity = DatabaseEntity.dbKSP3.DetectorConfigEntity;
+using FormulaEntity = DatabaseEntity.dbKSP3.DetectorFormulaConfigEntity;
+using Request = KSP3.Reader.Contract.Requests;
+using CustomUI = TALVIRIX.DesktopApp.CustomUI;
+using TALVIRIX.DesktopApp.CustomUI;
+using DTO.ModelHelpers;
+using ClassHelper;
+using System.Threading.Tasks;
+using System.Security.Policy;
+
+namespace TALVIRIX.DesktopApp.Views
+{
+    public partial class frmDetectorFomula : TALVIRIX.DesktopApp.CustomUI.Views.frmBase2
+    {
+        public frmDetectorFomula()
+        {
+            InitializeComponent();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            ReloadTree();
+            this.TopMost = false;
+        }
+
+        private async Task ReloadTree()
+        {
+            var datas = await ServiceCaller.DetectorConfigCaller.GetListDetector();
+            var activeItems = datas.Detectors.Values.ToList();
+
+
+            var nodes = activeItems
+             .OrderBy(d => d.Group)
+             .ThenBy(d => d.ID)
+             .GroupBy(d => d.Group)
+             .Select(gr_name => new
+             {
+                 gr_name,
+                 childrens = gr_name.OrderBy(f => f.ID).Select(f => new TreeNode(f.ID) { Tag = f })
+             })
+             .Select(c => new
+             {
+                 c,
+                 node = new TreeNode(c.gr_name.Key.IfWhiteSpace("Chưa phân loại"), c.childrens.ToArray()) { Tag = c.gr_name.Key }
+             })
+             .Select(c => c.node);
+            var arrayNodes = nodes.ToArray();
+            this.treeView_detector.Nodes.Clear();
+            TreeNode root = new TreeNode("Công thức");
+            root.Nodes.AddRange(arrayNodes);
+            this.treeView_detector.Nodes.Add(root);
+            this.treeView_detector.ExpandAll();
+        }
+
+        public async Task LoadData(Entity detectorConfigEntity, string name, string idCopy)
+        {
+            var isAdd = string.IsNullOrWhiteSpace(detectorConfigEntity?.ID);
+            this.detectorConfigControl1.IsEdit = !isAdd;
+            var detector = detectorConfigEntity ?? new Entity();
+            detector.Group = name;
+            this.detectorConfigControl1.Entity = detector;
+            List<FormulaEntity> formulas = null;
+
+            var idDetectorLoadFormula = idCopy ?? detector.ID;
+            if (!string.IsNullOrWhiteSpace(idDetectorLoadFormula))
+            {
+                var datas = await ServiceCaller.DetectorConfigCaller.GetListDetector();
+
+
+
+                formulas = datas.Formulas
+                    .Values
+                    .SelectMany(q => q)
+                    .Where(q => q.IDDetector == idDetectorLoadFormula)
+                    .OrderBy(q => q.FromValue)
+                    .ToList();
+                if (!string.IsNullOrWhiteSpace(idCopy))
+                {
+                    formulas.ForEach(q => q.ID = Guid.NewGuid());
+                }
+
+            }
+            SetListFormulas(formulas);
+        }
+
+        public void SetListFormulas(List<FormulaEntity> listFormulas)
+        {
+            try
+            {
+                this.flowLayoutPanel1.Controls.Clear();
+                if (listFormulas == null)
+                {
+                    var cals = ServiceCaller.MeasureDataCaller.GetCalibFormula();
+                    listFormulas = new List<FormulaEntity>();
+                    listFormulas.AddRange(cals.Requeting);
+                    listFormulas.AddRange(cals.Requeted);
+                }
+                var lst = new List<Control>();
+                foreach (var i in listFormulas)
+                {
+                    var comp = new TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl();
+                    comp.IsShowDetail = false;
+                    comp.Entity = i;
+                    lst.Add(comp);
+                }
+                this.flowLayoutPanel1.Controls.AddRange(lst.ToArray());
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        public List<FormulaEntity> GetListFormulas()
+        {
+            var list = this.flowLayoutPanel1.Controls.OfType<TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl>()
+                .Select(control => control.Entity);
+            return list.ToList();
+        }
+
+        private async void treeView_detector_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            var detectorConfig = GetEntityFromSelectedNode();
+            await LoadData(detectorConfig, GetNameSelected(detectorConfig?.Group), null);
+        }
+
+        private string GetNameSelected(string suggestName = null)
+        {
+            if (suggestName.NotNullOrWhiteSpace()) return suggestName;
+            if (this.treeView_detector.SelectedNode?.Tag is string id) { return id; }
+            return null;
+        }
+
+        private void tButtonNotFocus_addCopy_Click(object sender, EventArgs e)
+        {
+            var detector = GetEntityFromSelectedNode();
+            if (detector == null) { AddNewDetector(); }
+            else
+                CopyDetector(detector);
+        }
+
+        private Entity GetEntityFromSelectedNode()
+        {
+            if (this.treeView_detector.SelectedNode?.Tag is Entity detector)
+                return ConvertHelper.DeepCopy<Entity>(detector);
+            return null;
+        }
+
+        private async void CopyDetector(Entity detector)
+        {
+            await LoadData(null, null, detector.ID);
+        }
+
+        private async void AddNewDetector()
+        {
+            await LoadData(null, GetNameSelected(), null);
+        }
+
+        private void tButtonNotFocus1_Click(object sender, EventArgs e)
+        {
+            SaveAll();
+        }
+
+        private async void SaveAll()
+        {
+            await TryByMessageBoxAsync(async () =>
+            {
+                var detector = this.detectorConfigControl1.Entity;
+                var formulas = GetListFormulas().ToList();
+                string error = null;
+                if (DetectorFormulaHelper.ValidateFormulas(formulas, ref error))
+                {
+                    await TALVIRIX.DesktopApp.ServiceCaller.DetectorConfigCaller.SaveDetectorConfig(detector, formulas);
+                    DialogHelper.Info("Lưu thành công!");
+                }
+                else DialogHelper.Error(error);
+            });
+            await ReloadTree();
+
+        }
+
+        private async void tButtonNotFocus_delete_Click(object sender, EventArgs e)
+        {
+            await TryByMessageBoxAsync(async () =>
+            {
+                var detector = GetEntityFromSelectedNode();
+                if (detector == null) return;
+                if (!DialogHelper.Confirm($"Xác nhận xoá {detector.ID}?")) return;
+                await ServiceCaller.DetectorConfigCaller.DeleteDetector(detector);
+            });
+            await ReloadTree();
+        }
+
+        private void tButtonNotFocus2_Click(object sender, EventArgs e)
+        {
+            var f = new TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl()
+            { Entity = new FormulaEntity() { ID = Guid.NewGuid(), CreateTime = DateTime.Now, State = 1 } };
+            flowLayoutPanel1.Controls.Add(f);
+        }
+
+        private void tButtonNotFocus3_Click(object sender, EventArgs e)
+        {
+            var f = flowLayoutPanel1.Controls
+                .OfType<TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl>()
+                .Where(q => q.IsSelected)
+                .ToList();
+            foreach (var i in f)
+            {
+                flowLayoutPanel1.Controls.Remove(i);
+            }
+        }
+
+        private void tButtonNotFocus4_Click(object sender, EventArgs e)
+        {
+            TryByMessageBox(() =>
+            {
+                double f = (double)this.numericUpDown_f.Value;
+                var formulas = GetListFormulas().ToList();
+                FormulaEntity formula = DetectorFormulaHelper.GetFormula(formulas, f);
+                if (formula == null)
+                {
+                    DialogHelper.Error($"Không tìm thấy công thức cho f={f}");
+                }
+                else
+                {
+                    var isOK = DetectorFormulaHelper.ApplyValue(f.ToString(), formula, out var result, out var strCanculate);
+                    DialogHelper.Info($"{(isOK ? "OK" : "Lỗi")}. f={f}, {formula.FormulaOfValue}={strCanculate} ({result})");
+                }
+            });
+        }
+
+        private void frmDetectorFomula_Load(object sender, EventArgs e)
+        {
+            this.detectorConfigControl1.GetMinMaxNormalChart =
+                () =>
+                {
+                    var formulas = GetListFormulas().ToList();
+                    return DetectorFormulaHelper.GetMinMaxNormalChart(formulas);
+                };
+            this.detectorConfigControl1.GetMinMaxHightChart =
+                () =>
+                {
+                    var formulas = GetListFormulas().ToList();
+                    return DetectorFormulaHelper.GetMinMaxHightChart(formulas);
+                };
+
+            this.detectorConfigControl1.GetMinMaxValue =
+                () =>
+                {
+                    var formulas = GetListFormulas().ToList();
+                    return DetectorFormulaHelper.GetMinMaxValue(formulas);
+                };
+        }
+    }
+}

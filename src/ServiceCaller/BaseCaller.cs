@@ -1,10 +1,5 @@
-using DatabaseEntity.dbDB1;
 using DatabaseEntity.dbKSP3;
-using KSP3.Reader.Contract.Delete;
-using KSP3.Reader.Contract.Get;
 using KSP3.Reader.Contract.InterfaceServices;
-using KSP3.Reader.Contract.Post;
-using KSP3.Reader.Contract.Put;
 using System;
 using System.Threading.Tasks;
 

@@ -1,6 +1,5 @@
 using DatabaseEntity.dbBridge;
 using DatabaseEntity.dbKSP3;
-using DTO.DeviceConfigModel;
 using TALVIRIX.DesktopApp.CustomUI.UserControls.Base;
 using TALVIRIX.DesktopApp.ServiceCaller;
 using System;

@@ -174,7 +174,7 @@ namespace TALVIRIX.DesktopApp.Views
             this.panel5.Controls.Add(this.tLabel_result);
             this.panel5.Location = new System.Drawing.Point(318, 3);
             this.panel5.Name = "panel5";
-            this.panel5.Size = new System.Drawing.Size(312, 23);
+            this.panel5.Size = new System.Drawing.Size(312, 28);
             this.panel5.TabIndex = 12;
             // 
             // numericUpDown_f

@@ -172,6 +172,7 @@ namespace TALVIRIX.DesktopApp.Views
             {
                 var detector = this.detectorConfigControl1.Entity;
                 var formulas = GetListFormulas().ToList();
+                formulas.ForEach(q => q.IDDetector = detector.ID);
                 string error = null;
                 if (DetectorFormulaHelper.ValidateFormulas(formulas, ref error))
                 {

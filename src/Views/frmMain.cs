@@ -322,9 +322,10 @@ namespace TALVIRIX.DesktopApp.Views
                         if (dialog.ShowDialog() != DialogResult.OK) return;
                         PrintDocument document = new PrintDocument();
                         document.PrinterSettings = dialog.PrinterSettings;
+                        document.DefaultPageSettings = dialog.PrinterSettings.DefaultPageSettings;
                         document.PrintPage += (s, ee) =>
                         {
-                            ee.Graphics.DrawImage(data.BitmapPage, 0, 0);
+                            ee.Graphics.DrawImage(data.BitmapPage, data.FitTo(ee.MarginBounds));
                         };
                         document.DefaultPageSettings.PrinterSettings.PrintFileName = (control as Control).Name;
                         document.Print();
@@ -645,6 +646,7 @@ namespace TALVIRIX.DesktopApp.Views
 
         private void AutoUpdater_CheckForUpdateEvent(UpdateInfoEventArgs args)
         {
+            AutoUpdater.CheckForUpdateEvent -= AutoUpdater_CheckForUpdateEvent;
             if (args == null)
             {
                 MessageBox.Show("Not have any info update!");
@@ -676,7 +678,9 @@ namespace TALVIRIX.DesktopApp.Views
         private void openLogsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string path = @"logs";
-            Process.Start(path);
+            Directory.CreateDirectory(path);
+            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", path);
+            else Process.Start(path);
         }
 
         private void serviceToolStripMenuItem_Click(object sender, EventArgs e)
@@ -686,7 +690,7 @@ namespace TALVIRIX.DesktopApp.Views
 
         private void outputToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (ConfirmClose()) Close();
+            Close();
         }
         private bool ConfirmClose()
         {

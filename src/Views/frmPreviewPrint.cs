@@ -23,6 +23,7 @@ namespace TALVIRIX.DesktopApp.Views
 
         private void tButtonNotFocus_print_Click(object sender, System.EventArgs e)
         {
+            printDocument1.PrintController = new StandardPrintController(); // the preview leaves its own controller on the document
             printDocument1.Print();
         }
 
@@ -31,7 +32,7 @@ namespace TALVIRIX.DesktopApp.Views
             if (DesignMode)
                 return;
 
-            e.Graphics.DrawImage(_previewPrintData.BitmapPage, 0, 0);
+            e.Graphics.DrawImage(_previewPrintData.BitmapPage, _previewPrintData.FitTo(e.MarginBounds));
         }
 
         private void tButtonNotFocus1_settingPrint_Click(object sender, System.EventArgs e)
@@ -48,7 +49,9 @@ namespace TALVIRIX.DesktopApp.Views
         {
             base.Refresh();
             printDocument1.PrinterSettings = _previewPrintData.PrinterSettings;
+            printDocument1.DefaultPageSettings = _previewPrintData.PrinterSettings.DefaultPageSettings;
             printPreviewControl1.Document = printDocument1;
+            printPreviewControl1.InvalidatePreview();
         }
 
         private void tButtonNotFocus1_Click_1(object sender, System.EventArgs e)
@@ -59,11 +62,12 @@ namespace TALVIRIX.DesktopApp.Views
 
         private void frmPreviewPrint_Load(object sender, System.EventArgs e)
         {
+            panel_paperSize.AutoScroll = true;
             foreach (PaperSize ps in _previewPrintData.PrinterSettings.PaperSizes)
             {
                 var bt = new Button()
                 {
-                    Text = ps.Kind.ToString(),
+                    Text = ps.PaperName,
                     Dock = DockStyle.Left,
                     Tag = ps
                 };
@@ -95,7 +99,14 @@ namespace TALVIRIX.DesktopApp.Views
         {
             PrinterSettings = new PrinterSettings();
             PrinterSettings.DefaultPageSettings.Landscape = true;
-            PrinterSettings.DefaultPageSettings.PaperSize = PrinterSettings.PaperSizes.Cast<PaperSize>().FirstOrDefault(q => q.Kind == PaperKind.A4) ?? new PaperSize(PaperKind.A4.ToString(), 1169, 827);
+            PrinterSettings.DefaultPageSettings.PaperSize = PrinterSettings.PaperSizes.Cast<PaperSize>().FirstOrDefault(q => q.Kind == PaperKind.A4 || q.PaperName == "A4") ?? new PaperSize(PaperKind.A4.ToString(), 827, 1169);
+        }
+
+        /// <summary>Where the page bitmap goes in the printable bounds: as large as fits, keeping its shape.</summary>
+        public System.Drawing.RectangleF FitTo(System.Drawing.Rectangle bounds)
+        {
+            var scale = System.Math.Min((float)bounds.Width / BitmapPage.Width, (float)bounds.Height / BitmapPage.Height);
+            return new System.Drawing.RectangleF(bounds.X, bounds.Y, BitmapPage.Width * scale, BitmapPage.Height * scale);
         }
     }
 }

@@ -124,6 +124,22 @@ namespace TALVIRIX.DesktopApp.Views
         {
             this.RefreshStatus();
         }
+        private void button_uninstall_Click(object sender, EventArgs e)
+        {
+            SetState(() => manager.Uninstall());
+        }
+        private void button_start_Click(object sender, EventArgs e)
+        {
+            SetState(() => manager.Start());
+        }
+        private void button_stop_Click(object sender, EventArgs e)
+        {
+            SetState(() => manager.Stop());
+        }
+        void RefreshStatus()
+        {
+            SetState(() => manager.Query());
+        }
         /// <summary>
         /// Runs a service action and paints its resulting state. The label is set to "..." and
         /// repainted with Refresh before getState runs, because getState blocks the UI thread and
@@ -234,7 +250,7 @@ namespace TALVIRIX.DesktopApp.Views
 
         /// <summary>
         /// Asks for confirmation, then runs the service update through manager.CheckForUpdateAsync
-        /// while streaming its progress, returning early when FileLatestVersionUrl is blank. The
+        /// while streaming its progress, returning early when ServiceLatestVersionUrl is blank. The
         /// log timer is stopped and the box cleared first so tailing output does not mix with
         /// update output.
         /// </summary>
@@ -248,7 +264,7 @@ namespace TALVIRIX.DesktopApp.Views
             {
                 var config = ApplicationConfig.GetApplicationConfig();
 
-                if (string.IsNullOrWhiteSpace(config.FileLatestVersionUrl))
+                if (string.IsNullOrWhiteSpace(config.ServiceLatestVersionUrl))
                 {
                     MessageBox.Show("Link update empty. Please config in Configs/ApplicationConfig.json");
                     return;
@@ -285,7 +301,7 @@ namespace TALVIRIX.DesktopApp.Views
                 }
                 // Reached only on failure; opens the update log with the program the shell
                 // associates with .txt files.
-                Process.Start(fileUpdate);
+                OpenWithShell(fileUpdate);
                 
             }, this.OnError);
 
@@ -311,9 +327,23 @@ namespace TALVIRIX.DesktopApp.Views
         {
             richTextBox_logs.Clear();
         }
+        /// <summary>
+        /// Another day is another file: the box and the offset start again from its first byte.
+        /// </summary>
         private async void dateTimePicker_dateToReadLog_ValueChanged(object sender, EventArgs e)
         {
-            await ReadLogData();
+            richTextBox_logs.Clear();
+            _lastPositionFile = 0;
+            await this.TryByMessageBoxAsync(ReadLogData, this.OnError);
+        }
+        /// <summary>
+        /// Opens a file or folder as the desktop does. Mono's shell execute never reaches xdg-open
+        /// on Linux, so there the opener is named.
+        /// </summary>
+        static void OpenWithShell(string path)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", $"\"{path}\"");
+            else Process.Start(path);
         }
         /// <summary>
         /// Passing a folder path to Process.Start opens it in Windows Explorer; a missing folder
@@ -329,7 +359,7 @@ namespace TALVIRIX.DesktopApp.Views
                 }
                 else
                 {
-                    Process.Start(AppConstants.Service.FolderLogService);
+                    OpenWithShell(AppConstants.Service.FolderLogService);
                 }
             }, null);
 

@@ -39,12 +39,14 @@ namespace TALVIRIX.DesktopApp.CustomUI.Components
             return _current;
         }
 
-        public async Task<bool> ShowUIAsync<T>(Func<T, Task> onShow = null) where T : Control, new()
+        public async Task<bool> ShowUIAsync<T>(Func<T, Task> onShow = null) where T : Control
         {
             var ui = GetUI<T>();
             if (ui == null)
             {
-                ui = new T { Dock = DockStyle.Fill, Visible = false };
+                ui = Activator.CreateInstance<T>();
+                ui.Dock = DockStyle.Fill;
+                ui.Visible = false;
                 _uis[typeof(T)] = ui;
                 Controls.Add(ui);
                 if (_onCreate.TryGetValue(typeof(T), out var list))

@@ -13,6 +13,7 @@ namespace TALVIRIX.DesktopApp.UserControls.TestTools
     public partial class InsertMeasure : UserControlBase
     {
         private Random _rd = new Random();
+        private bool _imported;
         public InsertMeasure()
         {
             InitializeComponent();
@@ -72,6 +73,7 @@ namespace TALVIRIX.DesktopApp.UserControls.TestTools
         public void ImportData(string json)
         {
             var data = ClassHelper.ConvertHelper.FromJson<MyData>(json);
+            _imported = true;
             this.numericUpDown_id.Value = data.daudo;
             this.text_value.Text = data.value;
             this.checkBox_auto8s.Checked = data.auto8s;
@@ -118,9 +120,11 @@ namespace TALVIRIX.DesktopApp.UserControls.TestTools
 		private async void InsertMeasure_Load(object sender, EventArgs e)
 		{
             if (this.DesignMode) return;
+            this.timerRunWhenStart1.Enabled = this.checkBox_auto8s.Checked;
             var idDevices = await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
             this.numericUpDown_id.Minimum = 1;
             this.numericUpDown_id.Maximum = idDevices.Max(q => q.CopyID)??this.numericUpDown_id.Minimum;
+            if (_imported) return;
 
             this.numericUpDown_min.Value = 7000;
             this.numericUpDown_max.Value = 10000;

@@ -1,0 +1,30 @@
+namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Home
+{
+    public enum eMenuControl
+    {
+        None,
+        ViewList_CollumCount2,
+        ViewList_CollumCount4,
+        ViewList_View1,
+        ViewList_View2,
+        ViewList_View4,
+        ViewGraph_LP1,
+        ViewGraph_LP2,
+        ViewGraph_LP3,
+        ViewGraph_LP4,
+        ViewList_OnOffLine,
+        ViewList_PrintPreview,
+        ViewList_Print,
+        ViewList_SettingPrintout,
+        Configuration,
+        Special_ViewConfig,
+        Remark,
+        AOSendingBack,
+        AGSendingBack,
+        OnOffLine,
+        SetTime,
+        GoToTime,
+        SetSavedTime,
+        CheckLineOn10000ДS,
+    }
+}

@@ -1,0 +1,189 @@
+using DatabaseEntity.dbBridge;
+using DatabaseEntity.dbKSP3;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using TALVIRIX.DesktopApp.CustomUI.Components;
+using TALVIRIX.DesktopApp.CustomUI.UserControls.Home;
+using TALVIRIX.DesktopApp.ServiceCaller;
+using TALVIRIX.DesktopApp.UserControls;
+using TALVIRIX.DesktopApp.Views;
+using Xunit;
+
+namespace TALVIRIX.DesktopApp.Tests
+{
+    [Collection("ReaderService")]
+    public class MainScreenTests
+    {
+        private readonly ReaderServiceFixture fixture;
+        public MainScreenTests(ReaderServiceFixture fixture) { this.fixture = fixture; }
+
+        // frmMain started as Program does (shown, so frmMain_Load runs) on an STA thread; every message box is
+        // recorded ("title: text") and answered with answer.
+        private static void OnMainForm(Func<frmMain, List<string>, Task> body, DialogResult answer = DialogResult.Yes)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                // Mono posts every WindowsFormsSynchronizationContext through one static control, owned by the first
+                // thread that made a control (maybe another test's): own it here, so that awaits come back to this thread.
+                var invoke = new Control();
+                invoke.CreateControl();
+                typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, invoke);
+                var messages = new List<string>();
+                var form = new frmMain();
+                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        {
+                            messages.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
+                            box.DialogResult = answer;
+                        }
+                    };
+                    timer.Start();
+                    form.Show();
+                    var task = body(form, messages);
+                    Wait(() => task.IsCompleted, 60);
+                    error = task.IsCompleted ? task.Exception?.InnerException : new TimeoutException(string.Join(" | ", messages));
+                    form.IsSkipConfirmClose = true;
+                    if (!form.IsDisposed) form.Close();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        private static bool Wait(Func<bool> done, int seconds)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
+            return done();
+        }
+
+        private static T Get<T>(object owner, string field) => (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        private static Control Find(Control parent, string name) => parent.Controls.Find(name, true).FirstOrDefault();
+        private static void Click(Control button) => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
+
+        private static async Task<MainScreen> LoadedMainScreen(frmMain form)
+        {
+            var controller = Get<ViewMainController>(form, "mainControllerView2");
+            Assert.True(Wait(() => controller.GetUI<MainScreen>()?.GetCabinetSelected() != null, 30), "the main screen shows no cabinet");
+            return controller.GetUI<MainScreen>();
+        }
+
+        [Fact]
+        public void Start_ShowsTheSeededCabinetsAndSensorsWithTheGreenIndicator()
+        {
+            OnMainForm(async (form, messages) =>
+            {
+                var screen = await LoadedMainScreen(form);
+                var devices = await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
+                var centrals = devices.Select(q => q.Central).Distinct().OrderBy(int.Parse).ToList();
+                Assert.Equal(centrals, Find(screen, "panel_cabinets").Controls.Cast<Control>().Select(q => q.Name));
+                Assert.Equal("1", screen.GetCabinetSelected().Name);
+                foreach (var central in centrals.Take(2))
+                {
+                    screen.SetCabinetSelected(central);
+                    var expected = devices.Where(q => q.Central == central).OrderBy(q => int.Parse(q.Position)).Select(q => "tile_" + q.ID);
+                    Assert.Equal(expected, Find(screen, "panel_sensors").Controls.Cast<Control>().Select(q => q.Name));
+                }
+                Assert.True(Get<WCFClient>(form, "wcfClient1").IsConnected);
+                Assert.Empty(messages);
+            });
+        }
+
+        [Fact]
+        public void RawReading_BecomesTheSensorsValueOnTheUdpNotice()
+        {
+            OnMainForm(async (form, messages) =>
+            {
+                var screen = await LoadedMainScreen(form);
+                var device = (await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>()).First(q => q.Central == "1" && q.IsOff != true && q.CopyID != null);
+                var raw = new Random().Next(1000, 9000).ToString(CultureInfo.InvariantCulture);
+                await MeasureCaller.InsertMeasure(new MeasureEntity { date_time = DateTime.Now, idDevice = device.CopyID.Value, Value = raw });
+                await Task.Run(() => fixture.WaitForNextCycle());
+                var data = MeasureDataCaller.GetMeasureData().MeasureDatas.Single(q => q.IDDevice == device.ID);
+                Assert.Equal(raw, data.RawValue);
+
+                var label = Find(Find(screen, "tile_" + device.ID), "label_value");
+                Assert.True(Wait(() => label.Text == data.Value?.ToString("0.##"), 20), $"tile shows {label.Text}, service {data.Value}");
+                var logs = Get<ListBox>(screen, "listBox_logs").Items.Cast<string>();
+                Assert.Contains(logs, q => q.Contains(device.Name) && q.Contains("f=" + raw));
+            });
+        }
+
+        [Fact]
+        public void MenuControl_RaisesEachValueThatOnMenuClickActsOn()
+        {
+            var menu = new MenuControl();
+            var raised = new List<eMenuControl>();
+            menu.MenuClick += (s, e) => raised.Add(e);
+            foreach (var button in menu.Controls[0].Controls.Cast<Control>()) Click(button);
+            var expected = Enum.GetValues(typeof(eMenuControl)).Cast<eMenuControl>()
+                .Where(q => q != eMenuControl.None && q != eMenuControl.ViewList_SettingPrintout);
+            Assert.Equal(expected.OrderBy(q => q), raised.OrderBy(q => q));
+        }
+
+        [Fact]
+        public void CheckLineOn10000ДS_SaysTheFeatureIsInDevelopment()
+        {
+            OnMainForm(async (form, messages) =>
+            {
+                await LoadedMainScreen(form);
+                Click(Find(Get<MenuControl>(form, "menuControl1"), "button_" + eMenuControl.CheckLineOn10000ДS));
+                Assert.True(Wait(() => messages.Count > 0, 10));
+                Assert.EndsWith("Tính năng đang phát triển", messages.Single());
+            });
+        }
+
+        [Theory]
+        [InlineData(true, DialogResult.Yes, false, 0)]
+        [InlineData(false, DialogResult.Yes, false, 1)]
+        [InlineData(false, DialogResult.No, true, 1)]
+        public void FilesOutput_ExitsAfterTheConfirmationWhenItIsAsked(bool skipConfirm, DialogResult answer, bool staysOpen, int questions)
+        {
+            OnMainForm(async (form, messages) =>
+            {
+                await LoadedMainScreen(form);
+                form.IsSkipConfirmClose = skipConfirm;
+                Get<ToolStripMenuItem>(form, "outputToolStripMenuItem").PerformClick();
+                Wait(() => form.IsDisposed || messages.Count > 0 && !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"), 10);
+                Wait(() => form.IsDisposed, 2);
+                Assert.Equal(staysOpen, !form.IsDisposed && form.Visible);
+                Assert.Equal(questions, messages.Count(q => q.StartsWith("Xác nhận - Confirm")));
+            }, answer);
+        }
+
+        [Theory]
+        [InlineData("vi", "Tệp", "Màn hình 2 cột")]
+        [InlineData("en", "Files", "Main 2 columns")]
+        public void Language_GivesTheMenusInThatLanguage(string language, string files, string mainScreen)
+        {
+            string[] texts = null;
+            var thread = new Thread(() =>
+            {
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(language);
+                using (var form = new frmMain())
+                {
+                    var button = Find(Get<MenuControl>(form, "menuControl1"), "button_" + eMenuControl.ViewList_CollumCount2);
+                    texts = new[] { Get<ToolStripMenuItem>(form, "filesToolStripMenuItem").Text, button.Text };
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            Assert.Equal(new[] { files, mainScreen }, texts);
+        }
+    }
+}

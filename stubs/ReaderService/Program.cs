@@ -46,6 +46,7 @@ namespace KSP3.Reader.Hosting
 
                 var listener = new HttpListener();
                 listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+                listener.Prefixes.Add($"http://localhost:{port}/");
                 listener.Start();
                 notifier = new UdpClient(new IPEndPoint(IPAddress.Loopback, portNotifier));
                 Log($"Started: version {store.Version}, http://127.0.0.1:{port}/ ({routes.Count} routes), UDP notifier 127.0.0.1:{portNotifier}, fetch every {interval}s");

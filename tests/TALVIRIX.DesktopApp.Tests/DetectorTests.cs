@@ -43,14 +43,11 @@ namespace TALVIRIX.DesktopApp.Tests
                 using (var form = new frmDetectorFomula())
                 using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
                 {
-                    timer.Tick += (s, e) =>
+                    timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList().ForEach(box =>
                     {
-                        foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                        {
-                            messages.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
-                            box.DialogResult = DialogResult.Yes;
-                        }
-                    };
+                        messages.Add(box.Text + ": " + Get<string>(box, "msgbox_text"));
+                        box.DialogResult = DialogResult.Yes;
+                    });
                     timer.Start();
                     form.Show();
                     var task = body(form, messages);
@@ -71,7 +68,8 @@ namespace TALVIRIX.DesktopApp.Tests
         private static void Click(frmDetectorFomula form, string button) => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<Button>(form, button), new object[] { EventArgs.Empty });
         private static List<DetectorFomulaControl> Rows(frmDetectorFomula form) => Get<FlowLayoutPanel>(form, "flowLayoutPanel1").Controls.OfType<DetectorFomulaControl>().ToList();
         private static DetectorConfigControl Config(frmDetectorFomula form) => Get<DetectorConfigControl>(form, "detectorConfigControl1");
-        private static IEnumerable<TreeNode> Detectors(frmDetectorFomula form) => Get<TreeView>(form, "treeView_detector").Nodes.Cast<TreeNode>().SelectMany(r => r.Nodes.Cast<TreeNode>()).SelectMany(g => g.Nodes.Cast<TreeNode>());
+        private static TreeView Tree(frmDetectorFomula form) => Get<TreeView>(form, "treeView_detector");
+        private static IEnumerable<TreeNode> Detectors(frmDetectorFomula form) => Tree(form).Nodes.Cast<TreeNode>().SelectMany(r => r.Nodes.Cast<TreeNode>()).SelectMany(g => g.Nodes.Cast<TreeNode>());
 
         private static async Task Until(Func<bool> done)
         {
@@ -92,7 +90,7 @@ namespace TALVIRIX.DesktopApp.Tests
             {
                 var formulas = await FormulasOf(((DetectorConfigEntity)node.Tag).ID);
                 if (formulas.Count < 2) continue;
-                Get<TreeView>(form, "treeView_detector").SelectedNode = node;
+                Tree(form).SelectedNode = node;
                 await Until(() => Config(form).IsEdit && Rows(form).Select(r => r.Entity.ID).SequenceEqual(formulas.Select(q => q.ID)));
                 return formulas;
             }
@@ -111,8 +109,8 @@ namespace TALVIRIX.DesktopApp.Tests
         {
             var detectors = (await DetectorConfigCaller.GetListDetector()).Detectors.Values.ToList();
             await Until(() => Detectors(form).Count() == detectors.Count);
-            var groups = Get<TreeView>(form, "treeView_detector").Nodes[0].Nodes.Cast<TreeNode>();
-            Assert.Equal(detectors.Select(d => string.IsNullOrWhiteSpace(d.Group) ? "Chưa phân loại" : d.Group).Distinct().OrderBy(g => g), groups.Select(g => g.Text).OrderBy(g => g));
+            Assert.Equal(detectors.Select(d => string.IsNullOrWhiteSpace(d.Group) ? "Chưa phân loại" : d.Group).Distinct().OrderBy(g => g),
+                Tree(form).Nodes[0].Nodes.Cast<TreeNode>().Select(g => g.Text).OrderBy(g => g));
         });
 
         [Fact]
@@ -132,7 +130,7 @@ namespace TALVIRIX.DesktopApp.Tests
             Assert.Empty(Rows(form).Select(r => r.Entity.ID).Intersect(formulas.Select(q => q.ID)));
 
             var calib = MeasureDataCaller.GetCalibFormula();
-            Get<TreeView>(form, "treeView_detector").SelectedNode = Get<TreeView>(form, "treeView_detector").Nodes[0].Nodes[0];
+            Tree(form).SelectedNode = Tree(form).Nodes[0].Nodes[0];
             Click(form, "tButtonNotFocus_addCopy");
             await Until(() => Rows(form).Count == calib.Requeting.Count + calib.Requeted.Count);
         });
@@ -167,7 +165,7 @@ namespace TALVIRIX.DesktopApp.Tests
             await Until(() => Detectors(form).Any(n => n.Text == "TEST-DETECTOR"));
             Assert.Equal(formulas.Select(q => q.FormulaOfValue), (await FormulasOf("TEST-DETECTOR")).Select(q => q.FormulaOfValue));
 
-            Get<TreeView>(form, "treeView_detector").SelectedNode = Detectors(form).First(n => n.Text == "TEST-DETECTOR");
+            Tree(form).SelectedNode = Detectors(form).First(n => n.Text == "TEST-DETECTOR");
             Click(form, "tButtonNotFocus_delete");
             await Until(() => Detectors(form).Any() && !Detectors(form).Any(n => n.Text == "TEST-DETECTOR"));
             Assert.DoesNotContain("TEST-DETECTOR", (await DetectorConfigCaller.GetListDetector()).Detectors.Values.Select(d => d.ID));
@@ -194,10 +192,9 @@ namespace TALVIRIX.DesktopApp.Tests
         {
             var formulas = await SelectDetector(form);
             foreach (var button in Config(form).Controls[0].Controls.OfType<Button>()) button.PerformClick();
-            var entity = Config(form).Entity;
-            Assert.Equal(DetectorFormulaHelper.GetMinMaxNormalChart(formulas), Tuple.Create(entity.MinChart, entity.MaxChart));
-            Assert.Equal(DetectorFormulaHelper.GetMinMaxHightChart(formulas), Tuple.Create(entity.MinHightChart, entity.MaxHightChart));
-            Assert.Equal(DetectorFormulaHelper.GetMinMaxValue(formulas), Tuple.Create(entity.MinValue.Value, entity.MaxValue.Value));
+            var e = Config(form).Entity;
+            Assert.Equal(new[] { DetectorFormulaHelper.GetMinMaxNormalChart(formulas), DetectorFormulaHelper.GetMinMaxHightChart(formulas), DetectorFormulaHelper.GetMinMaxValue(formulas) },
+                new[] { Tuple.Create(e.MinChart, e.MaxChart), Tuple.Create(e.MinHightChart, e.MaxHightChart), Tuple.Create(e.MinValue.Value, e.MaxValue.Value) });
         });
     }
 }

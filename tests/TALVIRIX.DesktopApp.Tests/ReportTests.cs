@@ -1,6 +1,7 @@
 using DatabaseEntity.dbKSP3;
 using DTO.Enums;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.ExceptionServices;
@@ -27,7 +28,7 @@ namespace TALVIRIX.DesktopApp.Tests
         // control installs unless AutoInstall is off) posts to the first thread that used it.
         private class LoopContext : SynchronizationContext
         {
-            public readonly System.Collections.Concurrent.ConcurrentQueue<Action> Queue = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+            public readonly ConcurrentQueue<Action> Queue = new ConcurrentQueue<Action>();
             public override void Post(SendOrPostCallback d, object state) => Queue.Enqueue(() => d(state));
         }
 
@@ -62,7 +63,7 @@ namespace TALVIRIX.DesktopApp.Tests
 
         private static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
-        private static async Task<List<DeviceConfigEntity>> Devices() => await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
+        private static Task<List<DeviceConfigEntity>> Devices() => DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
 
         [Fact]
         public void ChartDrawing_Xem_DrawsTheDeviceMeasureDataOfTheChosenRange() => OnSta(async () =>

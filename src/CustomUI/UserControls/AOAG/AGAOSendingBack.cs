@@ -78,7 +78,7 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.AOAG
 
         private async Task ReloadMap()
         {
-            lblTitle.Text = $"{ViewConfig.AlarmType} sending back - Tủ {ViewConfig.SelectedCentral}";
+            lblTitle.Text = $"Gửi lại {ViewConfig.AlarmType} - Tủ {ViewConfig.SelectedCentral}";
             if (ViewConfig.SelectedCentral == null)
             {
                 Devices = new List<DeviceConfigEntity>();

@@ -129,7 +129,7 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.ChartDrawing
                     g.DrawLine(grid, px, plot.Top, px, plot.Bottom);
                     var label = t.ToString("dd.MM HH:mm");
                     var size = g.MeasureString(label, Font);
-                    g.DrawString(label, Font, Brushes.Black, px - size.Width / 2, plot.Bottom + 6);
+                    g.DrawString(label, Font, Brushes.Black, Math.Min(px - size.Width / 2, bounds.Right - size.Width), plot.Bottom + 6);
                 }
             }
             g.DrawRectangle(Pens.Black, plot);

@@ -71,10 +71,18 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Home
             Controls.Add(panel_top);
         }
 
+        /// <summary>Loads the screen; when the service does not answer yet, the next FetchDataAndLogs loads it.</summary>
         public async Task LoadUI(IConfigRequired config)
         {
             this.config = config;
-            await ReLoadData();
+            try
+            {
+                await ReLoadData();
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Log(ex);
+            }
         }
 
         /// <summary>Reads the cabinets, the sensors with their latest data, the logs of the last day and the next fetch time.</summary>
@@ -102,6 +110,7 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Home
             IMeasureDataAndLog data;
             try
             {
+                if (sensors.Count == 0) await ReLoadData();
                 data = await config.FetchNewDataAndLogs(logs.FirstOrDefault()?.CreateTime, null);
             }
             catch (Exception ex)

@@ -102,6 +102,11 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Charts.Chart1Components
             using (var commentBrush = new SolidBrush(Color.FromArgb(90, Color.Orange)))
             {
                 g.FillRectangle(Brushes.White, bounds);
+                if (Device == null)
+                {
+                    g.DrawRectangle(Pens.DarkGray, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
+                    return;
+                }
                 // header: the sensor, its latest value and the range
                 var last = Points?.LastOrDefault();
                 var title = Device == null ? "" : $"{Device.Central}-{Device.Position} {Device.Name}";

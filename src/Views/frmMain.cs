@@ -325,7 +325,7 @@ namespace TALVIRIX.DesktopApp.Views
                         document.DefaultPageSettings = dialog.PrinterSettings.DefaultPageSettings;
                         document.PrintPage += (s, ee) =>
                         {
-                            ee.Graphics.DrawImage(data.BitmapPage, data.FitTo(ee.MarginBounds));
+                            ee.Graphics.DrawImage(data.BitmapPage, 0, 0);
                         };
                         document.DefaultPageSettings.PrinterSettings.PrintFileName = (control as Control).Name;
                         document.Print();
@@ -679,8 +679,7 @@ namespace TALVIRIX.DesktopApp.Views
         {
             string path = @"logs";
             Directory.CreateDirectory(path);
-            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", path);
-            else Process.Start(path);
+            frmServiceManagement.OpenWithShell(path);
         }
 
         private void serviceToolStripMenuItem_Click(object sender, EventArgs e)

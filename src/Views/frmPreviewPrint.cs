@@ -32,7 +32,7 @@ namespace TALVIRIX.DesktopApp.Views
             if (DesignMode)
                 return;
 
-            e.Graphics.DrawImage(_previewPrintData.BitmapPage, _previewPrintData.FitTo(e.MarginBounds));
+            e.Graphics.DrawImage(_previewPrintData.BitmapPage, 0, 0);
         }
 
         private void tButtonNotFocus1_settingPrint_Click(object sender, System.EventArgs e)
@@ -100,13 +100,6 @@ namespace TALVIRIX.DesktopApp.Views
             PrinterSettings = new PrinterSettings();
             PrinterSettings.DefaultPageSettings.Landscape = true;
             PrinterSettings.DefaultPageSettings.PaperSize = PrinterSettings.PaperSizes.Cast<PaperSize>().FirstOrDefault(q => q.Kind == PaperKind.A4 || q.PaperName == "A4") ?? new PaperSize(PaperKind.A4.ToString(), 827, 1169);
-        }
-
-        /// <summary>Where the page bitmap goes in the printable bounds: as large as fits, keeping its shape.</summary>
-        public System.Drawing.RectangleF FitTo(System.Drawing.Rectangle bounds)
-        {
-            var scale = System.Math.Min((float)bounds.Width / BitmapPage.Width, (float)bounds.Height / BitmapPage.Height);
-            return new System.Drawing.RectangleF(bounds.X, bounds.Y, BitmapPage.Width * scale, BitmapPage.Height * scale);
         }
     }
 }

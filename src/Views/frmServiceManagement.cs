@@ -340,7 +340,7 @@ namespace TALVIRIX.DesktopApp.Views
         /// Opens a file or folder as the desktop does. Mono's shell execute never reaches xdg-open
         /// on Linux, so there the opener is named.
         /// </summary>
-        static void OpenWithShell(string path)
+        internal static void OpenWithShell(string path)
         {
             if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", $"\"{path}\"");
             else Process.Start(path);

@@ -209,14 +209,12 @@ namespace TALVIRIX.DesktopApp.Tests
         }
 
         [Fact]
-        public void PreviewPrintData_ChoosesA4Landscape_AndFitsThePageKeepingItsShape()
+        public void PreviewPrintData_ChoosesA4Landscape()
         {
-            var data = new PreviewPrintData { BitmapPage = new Bitmap(1000, 500) };
+            var data = new PreviewPrintData();
             var page = data.PrinterSettings.DefaultPageSettings;
             Assert.Equal(("A4", true), (page.PaperSize.PaperName, page.Landscape));
             Assert.True(page.PaperSize.Width < page.PaperSize.Height);
-            Assert.Equal(new RectangleF(10, 20, 300, 150), data.FitTo(new Rectangle(10, 20, 300, 400)));
-            Assert.Equal(new RectangleF(0, 0, 800, 400), data.FitTo(new Rectangle(0, 0, 900, 400)));
         }
     }
 }

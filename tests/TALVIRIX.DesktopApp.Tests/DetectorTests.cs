@@ -14,6 +14,8 @@ using TALVIRIX.DesktopApp.ServiceCaller;
 using TALVIRIX.DesktopApp.Views;
 using Xunit;
 
+using static TALVIRIX.DesktopApp.Tests.FormThread;
+
 namespace TALVIRIX.DesktopApp.Tests
 {
     [Collection("ReaderService")]
@@ -21,61 +23,21 @@ namespace TALVIRIX.DesktopApp.Tests
     {
         public DetectorTests(ReaderServiceFixture fixture) { }
 
-        // Mono's WindowsFormsSynchronizationContext posts to the thread that first used it: each test thread pumps its own
-        // context, with the auto-install of the former off while the window lives.
-        private class PumpContext : SynchronizationContext
-        {
-            public readonly ConcurrentQueue<Action> Queue = new ConcurrentQueue<Action>();
-            public override void Post(SendOrPostCallback d, object state) => Queue.Enqueue(() => d(state));
-        }
-
         // The window shown on an STA thread; every message box is recorded ("title: text") and answered Yes.
-        private static void OnForm(Func<frmDetectorFomula, List<string>, Task> body)
+        private static void OnForm(Func<frmDetectorFomula, List<string>, Task> body) => Run(async messages =>
         {
-            Exception error = null;
-            var thread = new Thread(() =>
+            using (var form = new frmDetectorFomula())
             {
-                var autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
-                WindowsFormsSynchronizationContext.AutoInstall = false;
-                var context = new PumpContext();
-                SynchronizationContext.SetSynchronizationContext(context);
-                var messages = new List<string>();
-                using (var form = new frmDetectorFomula())
-                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
-                {
-                    timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList().ForEach(box =>
-                    {
-                        messages.Add(box.Text + ": " + Get<string>(box, "msgbox_text"));
-                        box.DialogResult = DialogResult.Yes;
-                    });
-                    timer.Start();
-                    form.Show();
-                    var task = body(form, messages);
-                    var end = DateTime.Now.AddSeconds(40);
-                    while (!task.IsCompleted && DateTime.Now < end) { Application.DoEvents(); while (context.Queue.TryDequeue(out var work)) work(); Thread.Sleep(10); }
-                    error = task.IsCompleted ? task.Exception?.InnerException : new TimeoutException(string.Join(" | ", messages));
-                }
-                WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
+                form.Show();
+                await body(form, messages);
+            }
+        });
 
-        private static T Get<T>(object owner, string field) => (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        // TButtonNotFocus cannot be selected, so PerformClick would not click it.
-        private static void Click(frmDetectorFomula form, string button) => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<Button>(form, button), new object[] { EventArgs.Empty });
+        private static void Click(frmDetectorFomula form, string button) => FormThread.Click(Get<Button>(form, button));
         private static List<DetectorFomulaControl> Rows(frmDetectorFomula form) => Get<FlowLayoutPanel>(form, "flowLayoutPanel1").Controls.OfType<DetectorFomulaControl>().ToList();
         private static DetectorConfigControl Config(frmDetectorFomula form) => Get<DetectorConfigControl>(form, "detectorConfigControl1");
         private static TreeView Tree(frmDetectorFomula form) => Get<TreeView>(form, "treeView_detector");
         private static IEnumerable<TreeNode> Detectors(frmDetectorFomula form) => Tree(form).Nodes.Cast<TreeNode>().SelectMany(r => r.Nodes.Cast<TreeNode>()).SelectMany(g => g.Nodes.Cast<TreeNode>());
-
-        private static async Task Until(Func<bool> done)
-        {
-            for (int i = 0; i < 300 && !done(); i++) await Task.Delay(50);
-            Assert.True(done());
-        }
 
         private static async Task<List<DetectorFormulaConfigEntity>> FormulasOf(string id)
         {

@@ -16,6 +16,8 @@ using TALVIRIX.DesktopApp.UserControls;
 using TALVIRIX.DesktopApp.Views;
 using Xunit;
 
+using static TALVIRIX.DesktopApp.Tests.FormThread;
+
 namespace TALVIRIX.DesktopApp.Tests
 {
     [Collection("ReaderService")]
@@ -26,54 +28,19 @@ namespace TALVIRIX.DesktopApp.Tests
 
         // frmMain started as Program does (shown, so frmMain_Load runs) on an STA thread; every message box is
         // recorded ("title: text") and answered with answer.
-        private static void OnMainForm(Func<frmMain, List<string>, Task> body, DialogResult answer = DialogResult.Yes)
+        private static void OnMainForm(Func<frmMain, List<string>, Task> body, DialogResult answer = DialogResult.Yes) => Run(async messages =>
         {
-            Exception error = null;
-            var thread = new Thread(() =>
+            var form = new frmMain();
+            form.Show();
+            try { await body(form, messages); }
+            finally
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                // Mono posts every WindowsFormsSynchronizationContext through one static control, owned by the first
-                // thread that made a control (maybe another test's): own it here, so that awaits come back to this thread.
-                var invoke = new Control();
-                invoke.CreateControl();
-                typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, invoke);
-                var messages = new List<string>();
-                var form = new frmMain();
-                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
-                {
-                    timer.Tick += (s, e) =>
-                    {
-                        foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                        {
-                            messages.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
-                            box.DialogResult = answer;
-                        }
-                    };
-                    timer.Start();
-                    form.Show();
-                    var task = body(form, messages);
-                    Wait(() => task.IsCompleted, 60);
-                    error = task.IsCompleted ? task.Exception?.InnerException : new TimeoutException(string.Join(" | ", messages));
-                    form.IsSkipConfirmClose = true;
-                    if (!form.IsDisposed) form.Close();
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
+                form.IsSkipConfirmClose = true;
+                if (!form.IsDisposed) form.Close();
+            }
+        }, answer);
 
-        private static bool Wait(Func<bool> done, int seconds)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (!done() && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
-            return done();
-        }
-
-        private static T Get<T>(object owner, string field) => (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         private static Control Find(Control parent, string name) => parent.Controls.Find(name, true).FirstOrDefault();
-        private static void Click(Control button) => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
 
         private static async Task<MainScreen> LoadedMainScreen(frmMain form)
         {

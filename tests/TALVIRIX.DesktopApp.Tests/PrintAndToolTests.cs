@@ -19,6 +19,8 @@ using TALVIRIX.DesktopApp.UserControls.TestTools;
 using TALVIRIX.DesktopApp.Views;
 using Xunit;
 
+using static TALVIRIX.DesktopApp.Tests.FormThread;
+
 namespace TALVIRIX.DesktopApp.Tests
 {
     [Collection("ReaderService")]
@@ -27,56 +29,13 @@ namespace TALVIRIX.DesktopApp.Tests
         private readonly ReaderServiceFixture service;
         public PrintAndToolTests(ReaderServiceFixture fixture) { service = fixture; }
 
-        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
-        // Runs body on an STA thread; each new modal window is answered: message boxes recorded and closed,
-        // the preview's "In" pressed then closed, the print dialog's OK pressed.
-        private static List<string> OnSta(Func<Task> body)
+        // Each window is answered: message boxes recorded and closed, the preview's "In" pressed then closed,
+        // the print dialog's OK pressed.
+        private static List<string> OnSta(Func<Task> body) => Run(m => body(), DialogResult.OK, f =>
         {
-            Exception error = null;
-            var messages = new List<string>();
-            var thread = new Thread(() =>
-            {
-                // Mono posts every WindowsFormsSynchronizationContext through one static control: make it this thread's.
-                var marshaling = new Control();
-                marshaling.CreateControl();
-                typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, marshaling);
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
-                {
-                    timer.Tick += (s, e) =>
-                    {
-                        foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
-                        {
-                            if (f.GetType().Name == "MessageBoxForm") { messages.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f)); f.Close(); }
-                            else if (f is frmPreviewPrint) { Invoke(f, "tButtonNotFocus_print_Click"); f.Close(); }
-                            else if (f.GetType().Name == "DialogForm") All(f).OfType<Button>().First(b => b.Text == "OK").PerformClick();
-                        }
-                    };
-                    timer.Start();
-                    var task = body();
-                    var end = DateTime.Now.AddSeconds(60);
-                    while (!task.IsCompleted && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
-                    error = task.IsCompleted ? task.Exception?.InnerException : new TimeoutException(string.Join(" | ", messages));
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-            return messages;
-        }
-
-        private static object Invoke(object target, string method, params object[] args) =>
-            target.GetType().GetMethod(method, Any).Invoke(target, args.Length == 0 ? new object[] { null, EventArgs.Empty } : args);
-        private static T Get<T>(object owner, string field) => (T)owner.GetType().GetField(field, Any).GetValue(owner);
-        private static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-
-        private static async Task Until(Func<bool> done)
-        {
-            for (int i = 0; i < 300 && !done(); i++) await Task.Delay(50);
-            Assert.True(done());
-        }
+            if (f is frmPreviewPrint) { Invoke(f, "tButtonNotFocus_print_Click"); f.Close(); }
+            else if (f.GetType().Name == "DialogForm") All(f).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+        });
 
         private static string[] Pdfs() => new[] { Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"), "/var/spool/cups-pdf/ANONYMOUS" }
             .Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).ToArray();
@@ -123,7 +82,7 @@ namespace TALVIRIX.DesktopApp.Tests
                 {
                     using (var form = new frmMain()) Invoke(form, "checkForUpdateToolStripMenuItem_Click");
                 });
-                Assert.StartsWith(message, Assert.Single(shown));
+                Assert.StartsWith(": " + message, Assert.Single(shown));
             }
             finally { File.WriteAllText(config, saved); }
         }

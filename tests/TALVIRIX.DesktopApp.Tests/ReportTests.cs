@@ -15,6 +15,8 @@ using TALVIRIX.DesktopApp.ServiceCaller;
 using TALVIRIX.DesktopApp.Views;
 using Xunit;
 
+using static TALVIRIX.DesktopApp.Tests.FormThread;
+
 namespace TALVIRIX.DesktopApp.Tests
 {
     [Collection("ReaderService")]
@@ -24,44 +26,7 @@ namespace TALVIRIX.DesktopApp.Tests
 
         public ReportTests(ReaderServiceFixture fixture) { this.fixture = fixture; }
 
-        // body runs on an STA thread whose own queue takes the continuations: Mono's WinForms context (which a new
-        // control installs unless AutoInstall is off) posts to the first thread that used it.
-        private class LoopContext : SynchronizationContext
-        {
-            public readonly ConcurrentQueue<Action> Queue = new ConcurrentQueue<Action>();
-            public override void Post(SendOrPostCallback d, object state) => Queue.Enqueue(() => d(state));
-        }
-
-        private static void OnSta(Func<Task> body)
-        {
-            Exception error = null;
-            var thread = new Thread(() =>
-            {
-                var context = new LoopContext();
-                SynchronizationContext.SetSynchronizationContext(context);
-                var autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
-                WindowsFormsSynchronizationContext.AutoInstall = false;
-                var task = body();
-                for (var end = DateTime.Now.AddSeconds(40); !task.IsCompleted && DateTime.Now < end; Thread.Sleep(5))
-                {
-                    while (context.Queue.TryDequeue(out var next)) next();
-                    Application.DoEvents();
-                }
-                WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
-                error = task.IsCompleted ? task.Exception?.InnerException : new TimeoutException();
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        private static async Task Until(Func<bool> done)
-        {
-            for (var end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end;) await Task.Delay(50);
-        }
-
-        private static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        private static void OnSta(Func<Task> body) => Run(m => body());
 
         private static Task<List<DeviceConfigEntity>> Devices() => DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
 

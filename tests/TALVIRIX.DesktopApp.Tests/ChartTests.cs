@@ -2,9 +2,6 @@ using DatabaseEntity.dbKSP3;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
-using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using TALVIRIX.DesktopApp.CustomUI.UserControls.Base;
@@ -17,6 +14,7 @@ using TALVIRIX.DesktopApp.CustomUI.UserControls.LocalPreview;
 using TALVIRIX.DesktopApp.ServiceCaller;
 using TALVIRIX.DesktopApp.Views;
 using Xunit;
+using static TALVIRIX.DesktopApp.Tests.FormThread;
 
 namespace TALVIRIX.DesktopApp.Tests
 {
@@ -25,30 +23,7 @@ namespace TALVIRIX.DesktopApp.Tests
     {
         public ChartTests(ReaderServiceFixture fixture) { }
 
-        // body runs on an STA thread with a WinForms message loop (modal dialogs and async handlers need it).
-        // Mono posts every WindowsFormsSynchronizationContext through one static control made on the first thread
-        // that used the class; it is made this thread's so that awaits resume here.
-        private static void OnSta(Func<Task> body)
-        {
-            Exception error = null;
-            var thread = new Thread(() =>
-            {
-                var marshaling = new Control();
-                marshaling.CreateControl();
-                typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, marshaling);
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                var task = body();
-                var end = DateTime.Now.AddSeconds(40);
-                while (!task.IsCompleted && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
-                error = task.IsCompleted ? task.Exception?.InnerException : new TimeoutException();
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        private static IEnumerable<Control> All(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        private static void OnSta(Func<Task> body) => Run(m => body());
 
         // answers the next modal dialog holding a T as a user would, then presses OK.
         private static void Answer<T>(Action<T> fill) where T : DialogControlBase
@@ -131,7 +106,10 @@ namespace TALVIRIX.DesktopApp.Tests
                 Assert.Equal(new[] { "1", "2", "3", "4" }, columns.Where(c => c.Device != null).Select(c => c.Device.Position));
                 Assert.All(columns.Where(c => c.Device != null), c => Assert.Equal("3", c.Device.Central));
 
-                await form.ShowChartDetail(columns[2].Device.ID);
+                var press = new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0);
+                Invoke(columns[2], "OnMouseDown", press);
+                Invoke(columns[2], "OnMouseUp", press);
+                await Until(() => All(form).OfType<Chart1>().Any(c => c.Sensor != null));
                 Assert.Equal(columns[2].Device.ID, All(form).OfType<Chart1>().Single().Sensor.ID);
             }
         });

@@ -69,8 +69,6 @@ namespace TALVIRIX.DesktopApp.Tests
                 Assert.NotEmpty(column.Points);
                 Assert.Equal(await Report(chart.BottomTime, chart.TopTime, device.ID), column.Points.Select(p => p.Value));
                 Assert.Contains(column.Comments, c => c.ID == comment.ID);
-                using (var page = await chart.ExportPrintPage())
-                    Assert.Equal(chart.ClientSize.Width, page.Width);
             }
         });
 

@@ -13,6 +13,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using TALVIRIX.DesktopApp.Configs;
+using TALVIRIX.DesktopApp.CustomUI.Components;
+using TALVIRIX.DesktopApp.CustomUI.UserControls.Charts;
 using TALVIRIX.DesktopApp.CustomUI.UserControls.Home;
 using TALVIRIX.DesktopApp.ServiceCaller;
 using TALVIRIX.DesktopApp.UserControls.TestTools;
@@ -49,10 +51,15 @@ namespace TALVIRIX.DesktopApp.Tests
             OnSta(async () =>
             {
                 var device = (await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>()).First();
-                using (var form = new frmMain())
+                using (var form = new frmMain { ClientSize = new Size(1600, 900) })
                 {
                     await form.LoadChartByIDDevice(device.ID);
                     await (Task)Invoke(form, "OnMenuClick", null, menu);
+                    // drawn at 0,0 a pixel to a hundredth of an inch, the exported page fits the A4 paper turned to landscape
+                    var page = await ((IPrintable)Get<ViewMainController>(form, "mainControllerView2").GetCurrentUI()).ExportPrintPage();
+                    var paper = new PreviewPrintData().PrinterSettings.DefaultPageSettings.PaperSize;
+                    Assert.InRange(page.Width, 1, paper.Height);
+                    Assert.InRange(page.Height, 1, paper.Width);
                 }
                 await Until(() => Pdfs().Except(before).Any(f => new FileInfo(f).Length > 0));
             });

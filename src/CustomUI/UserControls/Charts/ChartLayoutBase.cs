@@ -212,16 +212,19 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Base
             if (IsOnline) await GoToTime(latestFetchData, true);
         }
 
-        /// <summary>The status line and the charts, drawn into a bitmap of the view's size.</summary>
+        /// <summary>The status line and the charts, scaled to fit a page-sized bitmap (A4 landscape, as the chart drawing).</summary>
         public Task<Bitmap> ExportPrintPage()
         {
+            const int pageWidth = 1100, pageHeight = 780;
             var width = Math.Max(ClientSize.Width, 200);
             var height = Math.Max(ClientSize.Height, 200);
-            var bitmap = new Bitmap(width, height);
+            var scale = Math.Min((float)pageWidth / width, (float)pageHeight / height);
+            var bitmap = new Bitmap(pageWidth, pageHeight);
             using (var g = Graphics.FromImage(bitmap))
             using (var font = new Font(FontFamily.GenericSansSerif, 9f))
             {
                 g.Clear(Color.White);
+                g.ScaleTransform(scale, scale);
                 g.DrawString(labelStatus.Text, font, Brushes.Black, 6, 8);
                 foreach (var column in Columns)
                 {

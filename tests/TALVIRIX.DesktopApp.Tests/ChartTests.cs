@@ -167,11 +167,22 @@ namespace TALVIRIX.DesktopApp.Tests
             using (var form = new frmMain())
             {
                 var chart = await ShowChart1(form, device.ID);
-                Answer<CommentReportDataControl>(d => { d.UserName = user; d.Comment = "ghi chú"; });
+                var (from, to, focused) = (chart.TopTime.AddMinutes(-20), chart.TopTime.AddMinutes(-5), false);
+                Answer<CommentReportDataControl>(d =>
+                {
+                    // as after the OK button's warning, a click on a picker takes the keyboard from the button
+                    var picker = All(d).OfType<DateTimePicker>().First();
+                    All(d).OfType<Button>().First().Focus();
+                    Invoke(picker, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                    Application.DoEvents();
+                    focused = picker.Focused;
+                    (d.UserName, d.Comment, d.FromTime, d.ToTime) = (user, "ghi chú", from, to);
+                });
                 await chart.ShowComment(async c => (await CommentMeasureDataCaller.TrySaveComment(c)).Data, form.SaveUserComment, form.GetUserComment);
+                Assert.True(focused);
                 Assert.Contains(user, await form.GetUserComment());
                 var column = All(chart).OfType<ChartColumn>().Single();
-                Assert.Contains(column.Comments, c => c.UserName == user && c.Comment == "ghi chú");
+                Assert.Contains(column.Comments, c => c.UserName == user && c.Comment == "ghi chú" && (c.FromTime, c.ToTime) == (from, to));
             }
         });
 

@@ -31,6 +31,8 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.DialogControls
         protected void AddRow(string label, Control control)
         {
             control.Dock = DockStyle.Fill;
+            // a click gives the row the keyboard, also when a button held it (Mono does not move it to a time picker)
+            control.MouseDown += (s, e) => control.Focus();
             Body.Controls.Add(new Label { Text = label, AutoSize = true, Margin = new Padding(3, 6, 3, 3) }, 0, Body.RowCount);
             Body.Controls.Add(control, 1, Body.RowCount);
             Body.RowCount++;

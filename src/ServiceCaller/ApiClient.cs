@@ -23,7 +23,8 @@ namespace TALVIRIX.DesktopApp.ServiceCaller
 
                 if (data?.IsSuccessStatusCode ?? false) return JsonConvert.DeserializeObject<T>(reponse);
 
-                var result = JsonConvert.DeserializeObject<ApiException>(reponse);
+                ApiException result = null;
+                try { result = JsonConvert.DeserializeObject<ApiException>(reponse); } catch (JsonException) { }
 
                 throw new Exception(result?.Message ?? $"Lỗi API: {data?.ReasonPhrase}. {data?.RequestMessage.RequestUri}");
             }

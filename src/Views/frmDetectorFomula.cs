@@ -24,7 +24,7 @@ namespace TALVIRIX.DesktopApp.Views
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            ReloadTree();
+            _ = TryByMessageBoxAsync(ReloadTree);
             this.TopMost = false;
         }
 

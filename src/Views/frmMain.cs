@@ -67,7 +67,7 @@ namespace TALVIRIX.DesktopApp.Views
 
             RegisterEventOnMenu();
             await WakeUpService();
-            InitHistoryViewLocal();
+            await TryByMessageBoxAsync(InitHistoryViewLocal);
             // Load UserControl default
             await mainControllerView2.ShowUIAsync<MainScreen>();
 
@@ -75,7 +75,7 @@ namespace TALVIRIX.DesktopApp.Views
             AutoFetchDataAndLogs();
         }
 
-        private async void InitHistoryViewLocal()
+        private async Task InitHistoryViewLocal()
         {
             var allDevices = await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
             var topDevices = allDevices.Where(q => !string.IsNullOrEmpty(q.Position))
@@ -171,9 +171,11 @@ namespace TALVIRIX.DesktopApp.Views
                 catch (Exception ex)
                 {
                     LogHelper.Log(ex);
-                    await Task.Delay(8_000, AutoFetchDataAndLogsCancelSource.Token);
+                    if (AutoFetchDataAndLogsCancelSource.IsCancellationRequested) break;
+                    await Task.WhenAny(Task.Delay(8_000, AutoFetchDataAndLogsCancelSource.Token));
                 }
             }
+            udpServer?.Dispose();
             LogHelper.Log($"AutoFetchDataAndLogs stop");
         }
         private void CancelAutoFetchDataAndLogs()
@@ -309,7 +311,7 @@ namespace TALVIRIX.DesktopApp.Views
                         });
                     }
                     break;
-                case eMenuControl.ViewList_PrintPreview:
+                case eMenuControl.ViewList_Print:
                     {
                         var current = mainControllerView2.GetCurrentUI();
                         if (!(current is IPrintable control)) break;
@@ -331,7 +333,7 @@ namespace TALVIRIX.DesktopApp.Views
                         document.Print();
                     }
                     break;
-                case eMenuControl.ViewList_Print:
+                case eMenuControl.ViewList_PrintPreview:
                     {
                         var current = mainControllerView2.GetCurrentUI();
                         if (!(current is IPrintable control)) break;
@@ -611,7 +613,7 @@ namespace TALVIRIX.DesktopApp.Views
                 chartConfig));
 
             HistoryViewLocal.Insert(0, sensorConfig.ID);
-            if (HistoryViewLocal.Count > 100) HistoryViewLocal.RemoveRange(99, HistoryViewLocal.Count - 100);
+            if (HistoryViewLocal.Count > 100) HistoryViewLocal.RemoveRange(100, HistoryViewLocal.Count - 100);
         }
 
         #region 3. Event
@@ -634,6 +636,7 @@ namespace TALVIRIX.DesktopApp.Views
                 AutoUpdater.UpdateMode = Mode.ForcedDownload;
                 AutoUpdater.ReportErrors = true;
                 AutoUpdater.RunUpdateAsAdmin = true;
+                AutoUpdater.CheckForUpdateEvent -= AutoUpdater_CheckForUpdateEvent;
                 AutoUpdater.CheckForUpdateEvent += AutoUpdater_CheckForUpdateEvent;
                 AutoUpdater.Start(applicationConfig.FileLatestVersionUrl, null);
             }
@@ -863,7 +866,7 @@ namespace TALVIRIX.DesktopApp.Views
             var lastestData = MeasureDataCaller.GetMeasureData();
             var grByDevices = lastestData.MeasureDatas.ToDictionary(q => q.IDDevice);
             var devices = await DeviceConfigCaller.GetDeviceConfig<ISensorConfig>();
-            var deviceSorted = devices.OrderBy(q => int.Parse(q.Central)).ThenBy(q => q.Position).ToList();
+            var deviceSorted = devices.OrderBy(q => int.Parse(q.Central)).ThenBy(q => int.TryParse(q.Position, out var position) ? position : int.MaxValue).ToList();
             deviceSorted.ForEach(device =>
             {
                 if (grByDevices.ContainsKey(device.ID))
@@ -921,7 +924,7 @@ namespace TALVIRIX.DesktopApp.Views
                 LogToTime = logToTime
             };
             var data = await wcfClient1.TryGetData(c => c.RequestAsync<GetMeasureDataAndLogsResponse>(param));
-            await CheckCalibMode(data.MeasureDatas);
+            await CheckCalibMode(data?.MeasureDatas);
             return data;
         }
 
@@ -978,7 +981,7 @@ namespace TALVIRIX.DesktopApp.Views
                 IDDevice = mode.IDDevice
             };
             var data = await wcfClient1.TryGetData(c => c.RequestAsync<UpdateCalibModeRespone>(param));
-            return data.IsSuccess;
+            return data?.IsSuccess ?? false;
         }
 
         public class ChartDetailConfig : IChartDetailConfig, IMultiChartConfigView, IChart10ComponentConfig

@@ -83,7 +83,7 @@ namespace TALVIRIX.DesktopApp.Views
                 if (File.Exists(pathOfCopyFilelog)) File.Delete(pathOfCopyFilelog);
                 File.Copy(pathOfCurrentFileOnDateToRead, pathOfCopyFilelog);
 
-                using (FileStream fileStream = new FileStream(pathOfCurrentFileOnDateToRead, FileMode.Open))
+                using (FileStream fileStream = new FileStream(pathOfCopyFilelog, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Delete))
                 {
                     using (StreamReader streamReader = new StreamReader(fileStream))
                     {
@@ -225,7 +225,7 @@ namespace TALVIRIX.DesktopApp.Views
                 var fileServiceConfig = Path.Combine(folderServiceConfig, "Configs/ServiceConfig.json");
 
                 //Tạo file cài đặt cho service
-                if (!Directory.Exists(folderServiceConfig)) Directory.CreateDirectory(folderServiceConfig);
+                if (!Directory.Exists(Path.GetDirectoryName(fileServiceConfig))) Directory.CreateDirectory(Path.GetDirectoryName(fileServiceConfig));
 
                 var serviceConfig = new ServiceConfig() { };
 
@@ -366,8 +366,8 @@ namespace TALVIRIX.DesktopApp.Views
         }
         /// <summary>
         /// Each tick shows "Fetching...", yields for 100 ms so the UI stays responsive, then reads
-        /// new log data. If reading reports failure the timer stops, and a stopped timer also
-        /// resets the offset so the next start rereads the file.
+        /// new log data. If reading fails (its error goes to the box) the timer stops, and a stopped
+        /// timer also resets the offset so the next start rereads the file.
         /// </summary>
         private async void timer1_Tick(object sender, EventArgs e)
         {
@@ -376,7 +376,9 @@ namespace TALVIRIX.DesktopApp.Views
 
             await Task.Delay(100);
 
-            bool isReadSuccess = await ReadLogData();
+            bool isReadSuccess = false;
+            try { isReadSuccess = await ReadLogData(); }
+            catch (Exception ex) { OnError(ex); }
             if (!isReadSuccess) timer1.Stop();
 
             this.button_readLogs.Text = timer1.Enabled ? "Stop Read (1s)" : "Start Read logs";

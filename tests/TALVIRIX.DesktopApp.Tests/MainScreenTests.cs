@@ -1,8 +1,11 @@
 using DatabaseEntity.dbBridge;
 using DatabaseEntity.dbKSP3;
+using DTO.Enums;
+using DTO.Implements;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -88,6 +91,36 @@ namespace TALVIRIX.DesktopApp.Tests
                 var logs = Get<ListBox>(screen, "listBox_logs").Items.Cast<string>();
                 Assert.Contains(logs, q => q.Contains(device.Name) && q.Contains("f=" + raw));
             });
+        }
+
+        [Fact]
+        public void ServiceDown_FetchAndCalibConfirmGetNothing_AndClosingEndsThePolling()
+        {
+            var config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Configs", "ApplicationConfig.json");
+            var saved = File.ReadAllText(config);
+            var log = Path.Combine(ClassHelper.LogHelper.FolderLogs, $"{DateTime.Now:yyyy-MM-dd}.log");
+            try
+            {
+                File.WriteAllText(config, saved.Replace(":" + fixture.Port, ":1"));
+                Run(async messages =>
+                {
+                    var form = new frmMain();
+                    Assert.Null(await form.FetchNewDataAndLogs(null, null));
+                    Assert.False(await form.UpdateCalibMode(new UpdateCalibMode { IDDevice = Guid.NewGuid(), CalibMode = EnumCalibMode.Requested }));
+                    typeof(frmMain).GetMethod("AutoFetchDataAndLogs", Any).Invoke(form, null);
+                    await Task.Delay(1000);
+                    var logged = File.Exists(log) ? new FileInfo(log).Length : 0;
+                    form.DisponseForm();
+                    await Task.Delay(1000);
+                    form.Dispose();
+                    using (var reader = new StreamReader(log))
+                    {
+                        reader.BaseStream.Seek(logged, SeekOrigin.Begin);
+                        Assert.Contains("AutoFetchDataAndLogs stop", reader.ReadToEnd());
+                    }
+                });
+            }
+            finally { File.WriteAllText(config, saved); }
         }
 
         [Fact]

@@ -171,6 +171,21 @@ namespace TALVIRIX.DesktopApp.Tests
             var config = JObject.Parse(File.ReadAllText(file));
             Assert.Equal(ApplicationConfig.GetApplicationConfig().PortWCF, (int)config["PortWCF"]);
             Assert.Equal(7, (int)config["FetchIntervalSeconds"]);
+
+            // a first install, when the service folder has no Configs folder yet
+            Directory.Delete(Path.GetDirectoryName(file), true);
+            new ServiceManager(Name).Uninstall();
+            var messages = FormThread.Run(async _ =>
+            {
+                using (var form = new frmServiceManagement())
+                {
+                    Call(form, "frmServiceManagement_Load", form, EventArgs.Empty);
+                    Call(form, "button_install_Click", form, EventArgs.Empty);
+                    Assert.Equal(Name + " : STOPPED", Field<Label>(form, "tLabel_status").Text);
+                }
+            });
+            Assert.Empty(messages);
+            Assert.Equal(ApplicationConfig.GetApplicationConfig().PortWCF, (int)JObject.Parse(File.ReadAllText(file))["PortWCF"]);
         }
 
         [Fact]
@@ -178,22 +193,36 @@ namespace TALVIRIX.DesktopApp.Tests
         {
             var log = Owned(AppConstants.Service.FileLogService(DateTime.Today));
             File.WriteAllText(log, "one\n");
-            using (var form = new frmServiceManagement())
+            FormThread.Run(async _ =>
             {
-                var box = Field<RichTextBox>(form, "richTextBox_logs");
-                Call(form, "button_readLogs_Click", form, EventArgs.Empty);
-                Pump(1500);
-                Assert.Equal("one\n", box.Text);
-                File.AppendAllText(log, "two\n");
-                Pump(1200);
-                Assert.Equal("one\ntwo\n", box.Text);
-                Call(form, "button6_Click", form, EventArgs.Empty);
-                File.AppendAllText(log, "three\n");
-                Pump(1200);
-                Assert.Equal("three\n", box.Text);
-                Call(form, "button_readLogs_Click", form, EventArgs.Empty);
-                Assert.Equal(0L, Field<long>(form, "_lastPositionFile"));
-            }
+                using (var form = new frmServiceManagement())
+                {
+                    var box = Field<RichTextBox>(form, "richTextBox_logs");
+                    Call(form, "button_readLogs_Click", form, EventArgs.Empty);
+                    Pump(1500);
+                    Assert.Equal("one\n", box.Text);
+                    // the service keeps its log open for writing
+                    using (var writer = new StreamWriter(new FileStream(log, FileMode.Append, FileAccess.Write, FileShare.Read)) { AutoFlush = true })
+                    {
+                        writer.Write("two\n");
+                        Pump(1200);
+                        Assert.Equal("one\ntwo\n", box.Text);
+                    }
+                    Call(form, "button6_Click", form, EventArgs.Empty);
+                    File.AppendAllText(log, "three\n");
+                    Pump(1200);
+                    Assert.Equal("three\n", box.Text);
+                    Call(form, "button_readLogs_Click", form, EventArgs.Empty);
+                    Assert.Equal(0L, Field<long>(form, "_lastPositionFile"));
+
+                    // the day's log is not there yet: following stops and says so
+                    File.Delete(log);
+                    Call(form, "button_readLogs_Click", form, EventArgs.Empty);
+                    Pump(1500);
+                    Assert.False(Field<System.Windows.Forms.Timer>(form, "timer1").Enabled);
+                    Assert.Contains("Not found file log", box.Text);
+                }
+            });
         }
 
         [Fact]

@@ -33,8 +33,8 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Home
             (eMenuControl.Remark, "Ghi chú", "Remark"),
             (eMenuControl.AGSendingBack, "Gửi lại AG", "AG sending back"),
             (eMenuControl.AOSendingBack, "Gửi lại AO", "AO sending back"),
-            (eMenuControl.ViewList_Print, "Xem trước bản in", "Print preview"),
-            (eMenuControl.ViewList_PrintPreview, "In", "Print"),
+            (eMenuControl.ViewList_PrintPreview, "Xem trước bản in", "Print preview"),
+            (eMenuControl.ViewList_Print, "In", "Print"),
             (eMenuControl.CheckLineOn10000ДS, "Kiểm tra line 10000ДS", "Check line 10000ДS"),
         };
 

@@ -225,7 +225,7 @@ namespace TALVIRIX.DesktopApp.Views
                 var fileServiceConfig = Path.Combine(folderServiceConfig, "Configs/ServiceConfig.json");
 
                 //Tạo file cài đặt cho service
-                if (!Directory.Exists(Path.GetDirectoryName(fileServiceConfig))) Directory.CreateDirectory(Path.GetDirectoryName(fileServiceConfig));
+                Directory.CreateDirectory(Path.GetDirectoryName(fileServiceConfig));
 
                 var serviceConfig = new ServiceConfig() { };
 

@@ -38,8 +38,8 @@ namespace TALVIRIX.DesktopApp.Configs
                 if (File.Exists(PathFile))
                 {
                     string json = File.ReadAllText(PathFile);
-                    ApplicationConfig dObj = JsonConvert.DeserializeObject<ApplicationConfig>(json);
-                    return dObj;
+                    ApplicationConfig config = JsonConvert.DeserializeObject<ApplicationConfig>(json);
+                    return config;
                 }
             }
             catch (Exception ex)

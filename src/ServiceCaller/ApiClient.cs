@@ -19,12 +19,12 @@ namespace TALVIRIX.DesktopApp.ServiceCaller
 
                 var data = await httpClient.PostAsync(url,
                     new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json"));
-                var reponse = await data?.Content?.ReadAsStringAsync();
+                var response = await data?.Content?.ReadAsStringAsync();
 
-                if (data?.IsSuccessStatusCode ?? false) return JsonConvert.DeserializeObject<T>(reponse);
+                if (data?.IsSuccessStatusCode ?? false) return JsonConvert.DeserializeObject<T>(response);
 
                 ApiException result = null;
-                try { result = JsonConvert.DeserializeObject<ApiException>(reponse); } catch (JsonException) { }
+                try { result = JsonConvert.DeserializeObject<ApiException>(response); } catch (JsonException) { }
 
                 throw new Exception(result?.Message ?? $"Lỗi API: {data?.ReasonPhrase}. {data?.RequestMessage.RequestUri}");
             }

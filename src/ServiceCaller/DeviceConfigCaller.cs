@@ -41,7 +41,7 @@ namespace TALVIRIX.DesktopApp.ServiceCaller
         {
             if (deviceConfigs == null) return null;
 
-            if (deviceConfigs is List<T> ks) return ks;
+            if (deviceConfigs is List<T> typedConfigs) return typedConfigs;
 
             if (typeof(T) != typeof(ISensorConfig)) return deviceConfigs.Select(q => MapperHelper.Map<DeviceConfigEntity, T>(q)).ToList();
 
@@ -49,16 +49,16 @@ namespace TALVIRIX.DesktopApp.ServiceCaller
 
             var result = deviceConfigs.Select(q =>
             {
-                var ss = new DTO.Implements.SensorConfig();
+                var sensor = new DTO.Implements.SensorConfig();
 
-                ConvertHelper.FillValueTo(q, ss);
+                ConvertHelper.FillValueTo(q, sensor);
 
                 if (q.Detector != null && detectors.Detectors.TryGetValue(q.Detector, out DetectorConfigEntity details))
                 {
-                    ConvertHelper.FillValueTo(details, ss);
+                    ConvertHelper.FillValueTo(details, sensor);
                 }
 
-                return ss as T;
+                return sensor as T;
             }).ToList();
 
 

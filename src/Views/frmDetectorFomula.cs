@@ -199,18 +199,18 @@ namespace TALVIRIX.DesktopApp.Views
 
         private void tButtonNotFocus2_Click(object sender, EventArgs e)
         {
-            var f = new TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl()
+            var formulaControl = new TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl()
             { Entity = new FormulaEntity() { ID = Guid.NewGuid(), CreateTime = DateTime.Now, State = 1 } };
-            flowLayoutPanel1.Controls.Add(f);
+            flowLayoutPanel1.Controls.Add(formulaControl);
         }
 
         private void tButtonNotFocus3_Click(object sender, EventArgs e)
         {
-            var f = flowLayoutPanel1.Controls
+            var selectedControls = flowLayoutPanel1.Controls
                 .OfType<TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl>()
                 .Where(q => q.IsSelected)
                 .ToList();
-            foreach (var i in f)
+            foreach (var i in selectedControls)
             {
                 flowLayoutPanel1.Controls.Remove(i);
             }

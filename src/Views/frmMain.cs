@@ -130,9 +130,9 @@ namespace TALVIRIX.DesktopApp.Views
                             var taskComplete = await Task.WhenAny(taskGetData, taskDelay);
                             if (taskGetData.IsCompleted)
                             {
-                                var dataRedeivered = await taskGetData;
-                                var type = PackageUdpComunicate.GetComunicateType(dataRedeivered.Buffer);
-                                LogHelper.LogDebugOnly($"Redeivered from {dataRedeivered.RemoteEndPoint}: [{type}]");
+                                var dataReceived = await taskGetData;
+                                var type = PackageUdpComunicate.GetComunicateType(dataReceived.Buffer);
+                                LogHelper.LogDebugOnly($"Redeivered from {dataReceived.RemoteEndPoint}: [{type}]");
                                 if (type == EnumComunicate.measureDataCompleteCallback)
                                 {
                                     IMeasureDataAndLog measureDataAndLog = null;
@@ -799,10 +799,10 @@ namespace TALVIRIX.DesktopApp.Views
 
         private async void OnComplete(bool isComplete)
         {
-            var m = mainControllerView2.GetUI<MainScreen>();
-            if (m != null)
+            var mainScreen = mainControllerView2.GetUI<MainScreen>();
+            if (mainScreen != null)
             {
-                await Task.WhenAll(m.ReLoadData(), m.FetchDataAndLogs(true));
+                await Task.WhenAll(mainScreen.ReLoadData(), mainScreen.FetchDataAndLogs(true));
             }
         }
 
@@ -871,8 +871,8 @@ namespace TALVIRIX.DesktopApp.Views
             {
                 if (grByDevices.ContainsKey(device.ID))
                 {
-                    var d = grByDevices[device.ID];
-                    ConvertHelper.FillValueTo<ISensorConfig>(d, device, null, p => p.Name.Equals("ID"));
+                    var measureData = grByDevices[device.ID];
+                    ConvertHelper.FillValueTo<ISensorConfig>(measureData, device, null, p => p.Name.Equals("ID"));
                 }
             });
             return deviceSorted;

@@ -12,7 +12,7 @@ namespace TALVIRIX.DesktopApp.UserControls.TestTools
 {
     public partial class InsertMeasure : UserControlBase
     {
-        private Random _rd = new Random();
+        private Random _random = new Random();
         private bool _imported;
         public InsertMeasure()
         {
@@ -21,22 +21,22 @@ namespace TALVIRIX.DesktopApp.UserControls.TestTools
 		public void GenarateValue() 
         {
             if (!this.checkBox_useRandom.Checked) return;
-            int c = (int)numericUpDown_min.Value;
-            int d = (int)numericUpDown_max.Value;
+            int min = (int)numericUpDown_min.Value;
+            int max = (int)numericUpDown_max.Value;
             if (this.radioButton_randomLinear.Checked)
             {
                 if(!decimal.TryParse(Value, out decimal oldValue))
                 {
-                    oldValue = _rd.Next(c, d);
+                    oldValue = _random.Next(min, max);
                 }
                 oldValue += numericUpDown_addValue.Value;
-                oldValue = Math.Max(oldValue, c);
-                oldValue = Math.Min(oldValue, d);
+                oldValue = Math.Max(oldValue, min);
+                oldValue = Math.Min(oldValue, max);
                 Value = oldValue.ToString();
             }
             else if (this.radioButton_random0_12k.Checked)
             {
-                Value = _rd.Next(c, d).ToString();
+                Value = _random.Next(min, max).ToString();
             }
         }
         private async void button1_Click(object sender, EventArgs e)

@@ -91,10 +91,9 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Devices
             header($"Thiết bị yêu cầu Kalib ({DeviceRequestings.Count})");
             foreach (var device in DeviceRequestings)
             {
-                var d = device;
-                list.Controls.Add(new Label { Text = Describe(d), Location = new Point(20, top + 6), Size = new Size(320, 20) });
+                list.Controls.Add(new Label { Text = Describe(device), Location = new Point(20, top + 6), Size = new Size(320, 20) });
                 var button = new Button { Text = "Xác nhận", Location = new Point(350, top), Size = new Size(100, 28) };
-                button.Click += (s, e) => Confirm(d);
+                button.Click += (s, e) => Confirm(device);
                 list.Controls.Add(button);
                 top += 34;
             }

@@ -30,8 +30,8 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Devices
             AddRow("Kênh AO:", textAO);
             comboDetector.SelectedIndexChanged += (s, e) =>
             {
-                var d = comboDetector.SelectedItem as DetectorItem;
-                labelRange.Text = d == null ? "" : $"{d.Detector.MinChart} - {d.Detector.MaxChart} {d.Detector.Range}";
+                var item = comboDetector.SelectedItem as DetectorItem;
+                labelRange.Text = item == null ? "" : $"{item.Detector.MinChart} - {item.Detector.MaxChart} {item.Detector.Range}";
             };
         }
 

@@ -44,12 +44,7 @@ namespace TALVIRIX.DesktopApp.UserControls
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            using (var graphic = panel1.CreateGraphics())
-            {
-                var color = _isConnected ? Color.FromArgb(2, 224, 24) : Color.FromArgb(227, 5, 5);
-
-                panel1.BackColor = color;
-            }
+            panel1.BackColor = _isConnected ? Color.FromArgb(2, 224, 24) : Color.FromArgb(227, 5, 5);
         }
 
         /// <summary>

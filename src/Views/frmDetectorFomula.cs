@@ -9,8 +9,8 @@ using CustomUI = TALVIRIX.DesktopApp.CustomUI;
 using TALVIRIX.DesktopApp.CustomUI;
 using DTO.ModelHelpers;
 using ClassHelper;
+using TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors;
 using System.Threading.Tasks;
-using System.Security.Policy;
 
 namespace TALVIRIX.DesktopApp.Views
 {
@@ -38,17 +38,9 @@ namespace TALVIRIX.DesktopApp.Views
              .OrderBy(d => d.Group)
              .ThenBy(d => d.ID)
              .GroupBy(d => d.Group)
-             .Select(gr_name => new
-             {
-                 gr_name,
-                 childrens = gr_name.OrderBy(f => f.ID).Select(f => new TreeNode(f.ID) { Tag = f })
-             })
-             .Select(c => new
-             {
-                 c,
-                 node = new TreeNode(c.gr_name.Key.IfWhiteSpace("Chưa phân loại"), c.childrens.ToArray()) { Tag = c.gr_name.Key }
-             })
-             .Select(c => c.node);
+             .Select(group => new TreeNode(group.Key.IfWhiteSpace("Chưa phân loại"),
+                 group.OrderBy(f => f.ID).Select(f => new TreeNode(f.ID) { Tag = f }).ToArray())
+             { Tag = group.Key });
             var arrayNodes = nodes.ToArray();
             this.treeView_detector.Nodes.Clear();
             TreeNode root = new TreeNode("Công thức");
@@ -90,35 +82,28 @@ namespace TALVIRIX.DesktopApp.Views
 
         public void SetListFormulas(List<FormulaEntity> listFormulas)
         {
-            try
+            this.flowLayoutPanel1.Controls.Clear();
+            if (listFormulas == null)
             {
-                this.flowLayoutPanel1.Controls.Clear();
-                if (listFormulas == null)
-                {
-                    var cals = ServiceCaller.MeasureDataCaller.GetCalibFormula();
-                    listFormulas = new List<FormulaEntity>();
-                    listFormulas.AddRange(cals.Requeting);
-                    listFormulas.AddRange(cals.Requeted);
-                }
-                var lst = new List<Control>();
-                foreach (var i in listFormulas)
-                {
-                    var comp = new TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl();
-                    comp.IsShowDetail = false;
-                    comp.Entity = i;
-                    lst.Add(comp);
-                }
-                this.flowLayoutPanel1.Controls.AddRange(lst.ToArray());
+                var cals = ServiceCaller.MeasureDataCaller.GetCalibFormula();
+                listFormulas = new List<FormulaEntity>();
+                listFormulas.AddRange(cals.Requeting);
+                listFormulas.AddRange(cals.Requeted);
             }
-            catch (Exception)
+            var lst = new List<Control>();
+            foreach (var i in listFormulas)
             {
-                throw;
+                var comp = new DetectorFomulaControl();
+                comp.IsShowDetail = false;
+                comp.Entity = i;
+                lst.Add(comp);
             }
+            this.flowLayoutPanel1.Controls.AddRange(lst.ToArray());
         }
 
         public List<FormulaEntity> GetListFormulas()
         {
-            var list = this.flowLayoutPanel1.Controls.OfType<TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl>()
+            var list = this.flowLayoutPanel1.Controls.OfType<DetectorFomulaControl>()
                 .Select(control => control.Entity);
             return list.ToList();
         }
@@ -176,7 +161,7 @@ namespace TALVIRIX.DesktopApp.Views
                 string error = null;
                 if (DetectorFormulaHelper.ValidateFormulas(formulas, ref error))
                 {
-                    await TALVIRIX.DesktopApp.ServiceCaller.DetectorConfigCaller.SaveDetectorConfig(detector, formulas);
+                    await ServiceCaller.DetectorConfigCaller.SaveDetectorConfig(detector, formulas);
                     DialogHelper.Info("Lưu thành công!");
                 }
                 else DialogHelper.Error(error);
@@ -199,7 +184,7 @@ namespace TALVIRIX.DesktopApp.Views
 
         private void tButtonNotFocus2_Click(object sender, EventArgs e)
         {
-            var formulaControl = new TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl()
+            var formulaControl = new DetectorFomulaControl()
             { Entity = new FormulaEntity() { ID = Guid.NewGuid(), CreateTime = DateTime.Now, State = 1 } };
             flowLayoutPanel1.Controls.Add(formulaControl);
         }
@@ -207,7 +192,7 @@ namespace TALVIRIX.DesktopApp.Views
         private void tButtonNotFocus3_Click(object sender, EventArgs e)
         {
             var selectedControls = flowLayoutPanel1.Controls
-                .OfType<TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors.DetectorFomulaControl>()
+                .OfType<DetectorFomulaControl>()
                 .Where(q => q.IsSelected)
                 .ToList();
             foreach (var i in selectedControls)

@@ -61,7 +61,7 @@ namespace TALVIRIX.DesktopApp.Views
         private async void frmMain_Load(object sender, EventArgs e)
         {
             LoadUI();
-            Location = new System.Drawing.Point();
+            Location = new Point();
             ResetSize();
             RegisterUI();
 
@@ -101,7 +101,7 @@ namespace TALVIRIX.DesktopApp.Views
         private async void AutoFetchDataAndLogs()
         {
             CancelAutoFetchDataAndLogs();
-            var dataRegister = DTO.Implements.PackageUdpComunicate.SubcribeCallback;
+            var dataRegister = PackageUdpComunicate.SubcribeCallback;
             UdpClient udpServer = null;
             AutoFetchDataAndLogsCancelSource = new CancellationTokenSource();
             while (AutoFetchDataAndLogsCancelSource?.IsCancellationRequested == false)
@@ -195,20 +195,20 @@ namespace TALVIRIX.DesktopApp.Views
                     var status = manager.GetStatus();
                     if (countLeftRetry <= 0)
                     {
-                        if (status != TALVIRIX.Reader.InstallManager.eState.Running) DialogHelper.Warning("Không thể khởi động service.", "Cảnh báo - Warning", this);
+                        if (status != eState.Running) DialogHelper.Warning("Không thể khởi động service.", "Cảnh báo - Warning", this);
                         return;
                     }
                     switch (status)
                     {
-                        case TALVIRIX.Reader.InstallManager.eState.Error:
+                        case eState.Error:
                             DialogHelper.Warning($"Error Status = [{status}]. Vui lòng cài đặt lại service.", "Cảnh báo - Warning", this);
                             break;
-                        case TALVIRIX.Reader.InstallManager.eState.Stop:
-                        case TALVIRIX.Reader.InstallManager.eState.Waiting:
+                        case eState.Stop:
+                        case eState.Waiting:
                             manager.Start();
                             await WakeUpService(countLeftRetry - 1);
                             break;
-                        case TALVIRIX.Reader.InstallManager.eState.NotRegister:
+                        case eState.NotRegister:
                             DialogHelper.Warning($"Vui lòng cài đặt service.", "Cảnh báo - Warning", this);
                             break;
                         case eState.RequestStart:
@@ -218,7 +218,7 @@ namespace TALVIRIX.DesktopApp.Views
                             await Task.Delay(1000);
                             await WakeUpService(countLeftRetry - 1);
                             break;
-                        case TALVIRIX.Reader.InstallManager.eState.Running:
+                        case eState.Running:
                             return;
                         default:
                             throw new NotSupportedException($"status={status}");
@@ -516,12 +516,11 @@ namespace TALVIRIX.DesktopApp.Views
 
         private async Task ShowConfigForChartDrawing(Guid idDevice)
         {
-            ChartDrawingInput input = null;
             var deviceConfigs = await DeviceConfigCaller.GetByID<DeviceConfigEntity>(idDevice);
             var deviceConfig = deviceConfigs.FirstOrDefault();
             var detectors = await DetectorConfigCaller.GetListDetector(new string[] { deviceConfig.Detector });
             var detector = detectors.Detectors.FirstOrDefault().Value;
-            input = new ChartDrawingInput()
+            var input = new ChartDrawingInput()
             {
                 DeviceConfig = deviceConfig,
                 DetectorConfig = detector,
@@ -1025,8 +1024,7 @@ namespace TALVIRIX.DesktopApp.Views
             public async Task<List<string>> GetCentrals()
             {
                 var allDevices = await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
-                var Centrals = allDevices.Select(q => q.Central).Distinct().OrderBy(q => int.Parse(q)).ToList();
-                return Centrals;
+                return allDevices.Select(q => q.Central).Distinct().OrderBy(q => int.Parse(q)).ToList();
             }
 
             public async Task<Dictionary<string, List<string>>> GetConnectionDeviceSwitchs()

@@ -48,9 +48,8 @@ namespace TALVIRIX.DesktopApp.Views
             }
             else
             {
-                List<string> to_data = new List<string>();
                 // An existing but empty file yields no editors, unlike a missing file.
-                to_data = File.ReadAllLines(PATH_FILE_DATA).ToList<string>();
+                List<string> to_data = File.ReadAllLines(PATH_FILE_DATA).ToList();
                 foreach (string data_record in to_data)
                 {
                     InsertMeasure measure = new InsertMeasure();

@@ -38,8 +38,7 @@ namespace TALVIRIX.DesktopApp.Configs
                 if (File.Exists(PathFile))
                 {
                     string json = File.ReadAllText(PathFile);
-                    ApplicationConfig config = JsonConvert.DeserializeObject<ApplicationConfig>(json);
-                    return config;
+                    return JsonConvert.DeserializeObject<ApplicationConfig>(json);
                 }
             }
             catch (Exception ex)

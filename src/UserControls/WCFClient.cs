@@ -53,11 +53,11 @@ namespace TALVIRIX.DesktopApp.UserControls
         /// returns default(T). A null delegate makes the await throw NullReferenceException, which
         /// is handled the same way.
         /// </summary>
-        public async Task<T> TryGetData<T>(Func<ServiceCaller.ApiClient, Task<T>> jsonClient)
+        public async Task<T> TryGetData<T>(Func<ServiceCaller.ApiClient, Task<T>> call)
         {
             try
             {
-                var data = await jsonClient?.Invoke(new ServiceCaller.ApiClient());
+                var data = await call?.Invoke(new ServiceCaller.ApiClient());
                 this.IsConnected = true;
                 this.Message = "OK";
                 return data;

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Entity = DatabaseEntity.dbKSP3.DetectorConfigEntity;
 using FormulaEntity = DatabaseEntity.dbKSP3.DetectorFormulaConfigEntity;
-using Request = KSP3.Reader.Contract.Requests;
-using CustomUI = TALVIRIX.DesktopApp.CustomUI;
 using TALVIRIX.DesktopApp.CustomUI;
 using DTO.ModelHelpers;
 using ClassHelper;
@@ -31,10 +29,10 @@ namespace TALVIRIX.DesktopApp.Views
         private async Task ReloadTree()
         {
             var datas = await ServiceCaller.DetectorConfigCaller.GetListDetector();
-            var activeItems = datas.Detectors.Values.ToList();
+            var detectors = datas.Detectors.Values.ToList();
 
 
-            var nodes = activeItems
+            var nodes = detectors
              .OrderBy(d => d.Group)
              .ThenBy(d => d.ID)
              .GroupBy(d => d.Group)
@@ -49,12 +47,12 @@ namespace TALVIRIX.DesktopApp.Views
             this.treeView_detector.ExpandAll();
         }
 
-        public async Task LoadData(Entity detectorConfigEntity, string name, string idCopy)
+        public async Task LoadData(Entity detectorConfigEntity, string groupName, string idCopy)
         {
             var isAdd = string.IsNullOrWhiteSpace(detectorConfigEntity?.ID);
             this.detectorConfigControl1.IsEdit = !isAdd;
             var detector = detectorConfigEntity ?? new Entity();
-            detector.Group = name;
+            detector.Group = groupName;
             this.detectorConfigControl1.Entity = detector;
             List<FormulaEntity> formulas = null;
 
@@ -103,9 +101,9 @@ namespace TALVIRIX.DesktopApp.Views
 
         public List<FormulaEntity> GetListFormulas()
         {
-            var list = this.flowLayoutPanel1.Controls.OfType<DetectorFomulaControl>()
-                .Select(control => control.Entity);
-            return list.ToList();
+            return this.flowLayoutPanel1.Controls.OfType<DetectorFomulaControl>()
+                .Select(control => control.Entity)
+                .ToList();
         }
 
         private async void treeView_detector_AfterSelect(object sender, TreeViewEventArgs e)
@@ -117,7 +115,7 @@ namespace TALVIRIX.DesktopApp.Views
         private string GetNameSelected(string suggestName = null)
         {
             if (suggestName.NotNullOrWhiteSpace()) return suggestName;
-            if (this.treeView_detector.SelectedNode?.Tag is string id) { return id; }
+            if (this.treeView_detector.SelectedNode?.Tag is string groupName) { return groupName; }
             return null;
         }
 
@@ -156,7 +154,7 @@ namespace TALVIRIX.DesktopApp.Views
             await TryByMessageBoxAsync(async () =>
             {
                 var detector = this.detectorConfigControl1.Entity;
-                var formulas = GetListFormulas().ToList();
+                var formulas = GetListFormulas();
                 formulas.ForEach(q => q.IDDetector = detector.ID);
                 string error = null;
                 if (DetectorFormulaHelper.ValidateFormulas(formulas, ref error))
@@ -206,7 +204,7 @@ namespace TALVIRIX.DesktopApp.Views
             TryByMessageBox(() =>
             {
                 double f = (double)this.numericUpDown_f.Value;
-                var formulas = GetListFormulas().ToList();
+                var formulas = GetListFormulas();
                 FormulaEntity formula = DetectorFormulaHelper.GetFormula(formulas, f);
                 if (formula == null)
                 {
@@ -214,8 +212,8 @@ namespace TALVIRIX.DesktopApp.Views
                 }
                 else
                 {
-                    var isOK = DetectorFormulaHelper.ApplyValue(f.ToString(), formula, out var result, out var strCanculate);
-                    DialogHelper.Info($"{(isOK ? "OK" : "Lỗi")}. f={f}, {formula.FormulaOfValue}={strCanculate} ({result})");
+                    var isOK = DetectorFormulaHelper.ApplyValue(f.ToString(), formula, out var result, out var calculated);
+                    DialogHelper.Info($"{(isOK ? "OK" : "Lỗi")}. f={f}, {formula.FormulaOfValue}={calculated} ({result})");
                 }
             });
         }
@@ -225,20 +223,20 @@ namespace TALVIRIX.DesktopApp.Views
             this.detectorConfigControl1.GetMinMaxNormalChart =
                 () =>
                 {
-                    var formulas = GetListFormulas().ToList();
+                    var formulas = GetListFormulas();
                     return DetectorFormulaHelper.GetMinMaxNormalChart(formulas);
                 };
             this.detectorConfigControl1.GetMinMaxHightChart =
                 () =>
                 {
-                    var formulas = GetListFormulas().ToList();
+                    var formulas = GetListFormulas();
                     return DetectorFormulaHelper.GetMinMaxHightChart(formulas);
                 };
 
             this.detectorConfigControl1.GetMinMaxValue =
                 () =>
                 {
-                    var formulas = GetListFormulas().ToList();
+                    var formulas = GetListFormulas();
                     return DetectorFormulaHelper.GetMinMaxValue(formulas);
                 };
         }

@@ -127,7 +127,7 @@ namespace TALVIRIX.DesktopApp.Views
                         {
                             var taskDelay = Task.Delay(8_000);
                             var taskGetData = udpServer.ReceiveAsync();
-                            var taskComplete = await Task.WhenAny(taskGetData, taskDelay);
+                            await Task.WhenAny(taskGetData, taskDelay);
                             if (taskGetData.IsCompleted)
                             {
                                 var dataReceived = await taskGetData;
@@ -147,7 +147,7 @@ namespace TALVIRIX.DesktopApp.Views
                                     }
                                     var current = mainControllerView2.GetCurrentUI();
                                     var view = current as LatestFetchDataView;
-                                    if (view != null && (view as Control).Visible)
+                                    if (view != null && current.Visible)
                                     {
                                         await view.SetLatestFetchData(measureDataAndLog.LatestFetchDataInService.Value);
                                     }
@@ -329,7 +329,7 @@ namespace TALVIRIX.DesktopApp.Views
                         {
                             ee.Graphics.DrawImage(data.BitmapPage, 0, 0);
                         };
-                        document.DefaultPageSettings.PrinterSettings.PrintFileName = (control as Control).Name;
+                        document.DefaultPageSettings.PrinterSettings.PrintFileName = current.Name;
                         document.Print();
                     }
                     break;
@@ -377,37 +377,37 @@ namespace TALVIRIX.DesktopApp.Views
                     }
                     break;
                 case eMenuControl.AOSendingBack:
-                    await _showAOSendingBack(eAlarmType.AO);
+                    await _showAGAOSendingBack(eAlarmType.AO);
                     break;
                 case eMenuControl.AGSendingBack:
-                    await _showAOSendingBack(eAlarmType.AG);
+                    await _showAGAOSendingBack(eAlarmType.AG);
                     break;
                 case eMenuControl.OnOffLine:
                     {
                         var current = mainControllerView2.GetCurrentUI();
-                        if (!(current is ITimeOnChart chart1)) break;
-                        chart1.SetModeOnline(true);
+                        if (!(current is ITimeOnChart chart)) break;
+                        chart.SetModeOnline(true);
                     }
                     break;
                 case eMenuControl.SetTime:
                     {
                         var current = mainControllerView2.GetCurrentUI();
-                        if (!(current is ITimeOnChart chart1)) break;
-                        await chart1.ShowSetTimeDialog();
+                        if (!(current is ITimeOnChart chart)) break;
+                        await chart.ShowSetTimeDialog();
                     }
                     break;
                 case eMenuControl.GoToTime:
                     {
                         var current = mainControllerView2.GetCurrentUI();
-                        if (!(current is ITimeOnChart chart1)) break;
-                        await chart1.GoToSavedTime();
+                        if (!(current is ITimeOnChart chart)) break;
+                        await chart.GoToSavedTime();
                     }
                     break;
                 case eMenuControl.SetSavedTime:
                     {
                         var current = mainControllerView2.GetCurrentUI();
-                        if (!(current is ITimeOnChart chart1)) break;
-                        await chart1.SetSavedTimeByTimeTop();
+                        if (!(current is ITimeOnChart chart)) break;
+                        await chart.SetSavedTimeByTimeTop();
                     }
                     break;
                 case eMenuControl.None:
@@ -433,19 +433,19 @@ namespace TALVIRIX.DesktopApp.Views
                 {
                     selectedCentral = lpView.ViewConfig.SelectedCentral;
                 }
-                else if (mainControllerView2.GetCurrentUI() is AGAOSendingBack aOAG)
+                else if (mainControllerView2.GetCurrentUI() is AGAOSendingBack sendingBack)
                 {
-                    selectedCentral = aOAG.ViewConfig.SelectedCentral;
+                    selectedCentral = sendingBack.ViewConfig.SelectedCentral;
                 }
                 return selectedCentral;
             }
         }
-        private async Task _showAOSendingBack(eAlarmType AlarmType)
+        private async Task _showAGAOSendingBack(eAlarmType alarmType)
         {
             var config = new AGAOSendingBackConfig()
             {
                 SelectedCentral = SelectedCentral,
-                AlarmType = AlarmType,
+                AlarmType = alarmType,
             };
             await mainControllerView2.ShowUIAsync<AGAOSendingBack>((v) => v.LoadUI(config));
         }
@@ -469,7 +469,7 @@ namespace TALVIRIX.DesktopApp.Views
 
         private async Task<bool> _showLPView(int page)
         {
-            LPViewConfig lpView = new LPViewConfig()
+            var config = new LPViewConfig()
             {
                 TopTime = DateTime.Now,
                 BottomTime = DateTime.Now.AddHours(-1),
@@ -478,19 +478,19 @@ namespace TALVIRIX.DesktopApp.Views
                 Page = page,
                 SelectedCentral = SelectedCentral,
             };
-            await mainControllerView2.ShowUIAsync<LPView>((v) => v.LoadUI(lpView, this, this));
+            await mainControllerView2.ShowUIAsync<LPView>((v) => v.LoadUI(config, this, this));
             return true;
         }
 
         public async Task<bool> SaveUserComment(List<string> users)
         {
-            var data = await SettingAppCaller.SaveSettingAsync(
+            var count = await SettingAppCaller.SaveSettingAsync(
                 new SettingAppEntity()
                 {
                     Key = EnumSettingApp.Comment.ToString(),
                     Metadata = users?.ToJson()
                 });
-            return data > 0;
+            return count > 0;
         }
         public async Task<List<string>> GetUserComment()
         {
@@ -679,7 +679,7 @@ namespace TALVIRIX.DesktopApp.Views
 
         private void openLogsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string path = @"logs";
+            string path = LogHelper.FolderLogs;
             Directory.CreateDirectory(path);
             frmServiceManagement.OpenWithShell(path);
         }
@@ -863,14 +863,14 @@ namespace TALVIRIX.DesktopApp.Views
         {
             LogHelper.LogDebugOnly("FetchAllSensorSource");
             var lastestData = MeasureDataCaller.GetMeasureData();
-            var grByDevices = lastestData.MeasureDatas.ToDictionary(q => q.IDDevice);
+            var measureDataByDevice = lastestData.MeasureDatas.ToDictionary(q => q.IDDevice);
             var devices = await DeviceConfigCaller.GetDeviceConfig<ISensorConfig>();
             var deviceSorted = devices.OrderBy(q => int.Parse(q.Central)).ThenBy(q => int.TryParse(q.Position, out var position) ? position : int.MaxValue).ToList();
             deviceSorted.ForEach(device =>
             {
-                if (grByDevices.ContainsKey(device.ID))
+                if (measureDataByDevice.ContainsKey(device.ID))
                 {
-                    var measureData = grByDevices[device.ID];
+                    var measureData = measureDataByDevice[device.ID];
                     ConvertHelper.FillValueTo<ISensorConfig>(measureData, device, null, p => p.Name.Equals("ID"));
                 }
             });
@@ -896,8 +896,8 @@ namespace TALVIRIX.DesktopApp.Views
                 LockControlState1 = s1,
                 LockControlState2 = s2
             };
-            var newData = await wcfClient1.TryGetData(c => c.RequestAsync<UpdateLockControlReponse>(param));
-            var success = newData?.IsSuccess ?? false;
+            var response = await wcfClient1.TryGetData(c => c.RequestAsync<UpdateLockControlReponse>(param));
+            var success = response?.IsSuccess ?? false;
             if (success)
             {
                 var mainScreen = mainControllerView2.GetUI<MainScreen>();
@@ -911,8 +911,8 @@ namespace TALVIRIX.DesktopApp.Views
 
         public async Task<DateTime?> GetNextTimeFetchDataInService()
         {
-            var nextTime = await wcfClient1.TryGetData(c => c.RequestAsync<GetInfoTimeFetchDataInServiceResponse>(new GetInfoTimeFetchDataInServiceRequest()));
-            return nextTime?.NextTimeFetchDataInService;
+            var info = await wcfClient1.TryGetData(c => c.RequestAsync<GetInfoTimeFetchDataInServiceResponse>(new GetInfoTimeFetchDataInServiceRequest()));
+            return info?.NextTimeFetchDataInService;
         }
 
         public async Task<IMeasureDataAndLog> FetchNewDataAndLogs(DateTime? logFromTime, DateTime? logToTime)
@@ -1046,10 +1046,9 @@ namespace TALVIRIX.DesktopApp.Views
             public async Task<List<DeviceConfigEntity>> GetDeviceConfigs()
             {
                 var allDevices = await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
-                var data = allDevices.Where(q => q.Central == SelectedCentral)
+                return allDevices.Where(q => q.Central == SelectedCentral)
                     .OrderBy(q => int.Parse(q.Position))
                     .ToList();
-                return data;
             }
         }
 
@@ -1092,13 +1091,13 @@ namespace TALVIRIX.DesktopApp.Views
                 return response.Detectors.Values.ToList();
             }
 
-            public async Task<List<DeviceConfigEntity>> GetDeviceConfigs(int Page, string SelectedCentral, int Count)
+            public async Task<List<DeviceConfigEntity>> GetDeviceConfigs(int page, string selectedCentral, int count)
             {
                 var allDevices = await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
-                var data = allDevices.Where(q => q.Central == SelectedCentral)
+                var data = allDevices.Where(q => q.Central == selectedCentral)
                     .OrderBy(q => int.Parse(q.Position))
-                    .Skip((Page - 1) * Count)
-                    .Take(Count)
+                    .Skip((page - 1) * count)
+                    .Take(count)
                     .ToList();
                 SelectedDevices = data;
                 return data;

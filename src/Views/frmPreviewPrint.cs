@@ -27,7 +27,7 @@ namespace TALVIRIX.DesktopApp.Views
             printDocument1.Print();
         }
 
-        private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
+        private void printDocument1_PrintPage(object sender, PrintPageEventArgs e)
         {
             if (DesignMode)
                 return;

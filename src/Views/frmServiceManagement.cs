@@ -272,15 +272,13 @@ namespace TALVIRIX.DesktopApp.Views
                 timer1.Stop();
                 this.richTextBox_logs.Clear();
 
-                string urlCheckForUpdate = config.ServiceLatestVersionUrl;
-
                 var fileUpdate = "update-service.txt";
 
 
                 // Each progress message is timestamped, shown in the box and appended to
                 // update-service.txt, a path relative to the current working directory. An empty
                 // or whitespace result counts as success.
-                var messageError = await manager.CheckForUpdateAsync(AppConstants.Service.PathFileService, urlCheckForUpdate, log =>
+                var messageError = await manager.CheckForUpdateAsync(AppConstants.Service.PathFileService, config.ServiceLatestVersionUrl, log =>
                 {
                     var text = $"\n{DateTime.Now}>> {log}";
                     this.richTextBox_logs.AppendText(text);

@@ -110,7 +110,7 @@ namespace KSP3.Reader.Hosting
                     object response;
                     lock (store)
                         response = route.Item2.Invoke(store, new[] { request });
-                    json = JsonConvert.SerializeObject(response, route.Item3, (JsonSerializerSettings)null);
+                    json = JsonConvert.SerializeObject(response, route.Item3, null);
                 }
             }
             catch (Exception ex)

@@ -121,9 +121,9 @@ namespace TALVIRIX.DesktopApp.UserControls.TestTools
 		{
             if (this.DesignMode) return;
             this.timerRunWhenStart1.Enabled = this.checkBox_auto8s.Checked;
-            var idDevices = await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
+            var devices = await DeviceConfigCaller.GetDeviceConfig<DeviceConfigEntity>();
             this.numericUpDown_id.Minimum = 1;
-            this.numericUpDown_id.Maximum = idDevices.Max(q => q.CopyID)??this.numericUpDown_id.Minimum;
+            this.numericUpDown_id.Maximum = devices.Max(q => q.CopyID)??this.numericUpDown_id.Minimum;
             if (_imported) return;
 
             this.numericUpDown_min.Value = 7000;

@@ -98,7 +98,7 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
         public Func<Tuple<double, double>> GetMinMaxValue { get; set; }
 
-        private void AddRow(int row, string l1, TextBox t1, string l2, TextBox t2, string l3, TextBox t3, string l4, TextBox t4, string button, EventHandler click)
+        private void AddRow(int row, string l1, TextBox t1, string l2, TextBox t2, string l3, TextBox t3, string l4, TextBox t4, string buttonText, EventHandler click)
         {
             var pairs = new[] { Tuple.Create(l1, t1), Tuple.Create(l2, t2), Tuple.Create(l3, t3), Tuple.Create(l4, t4) };
             for (int i = 0; i < pairs.Length; i++)
@@ -108,10 +108,10 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Detectors
                 pairs[i].Item2.Dock = DockStyle.Fill;
                 table.Controls.Add(pairs[i].Item2, i * 2 + 1, row);
             }
-            if (button == null) return;
-            var b = new Button { Text = button, Dock = DockStyle.Fill };
-            b.Click += click;
-            table.Controls.Add(b, 8, row);
+            if (buttonText == null) return;
+            var fillButton = new Button { Text = buttonText, Dock = DockStyle.Fill };
+            fillButton.Click += click;
+            table.Controls.Add(fillButton, 8, row);
         }
 
         private void Fill(Func<Tuple<double, double>> getMinMax, TextBox min, TextBox max)

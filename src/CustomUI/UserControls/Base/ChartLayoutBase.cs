@@ -215,11 +215,10 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Base
         /// <summary>The status line and the charts, scaled to fit a page-sized bitmap (A4 landscape, as the chart drawing).</summary>
         public Task<Bitmap> ExportPrintPage()
         {
-            const int pageWidth = 1100, pageHeight = 780;
             var width = Math.Max(ClientSize.Width, 200);
             var height = Math.Max(ClientSize.Height, 200);
-            var scale = Math.Min((float)pageWidth / width, (float)pageHeight / height);
-            var bitmap = new Bitmap(pageWidth, pageHeight);
+            var scale = Math.Min((float)PrintPageWidth / width, (float)PrintPageHeight / height);
+            var bitmap = new Bitmap(PrintPageWidth, PrintPageHeight);
             using (var g = Graphics.FromImage(bitmap))
             using (var font = new Font(FontFamily.GenericSansSerif, 9f))
             {

@@ -4,6 +4,9 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.Base
 {
     public class UserControlBase : UserControl
     {
+        /// <summary>The size of an exported print page, in pixels (A4 landscape).</summary>
+        protected const int PrintPageWidth = 1100, PrintPageHeight = 780;
+
         /// <summary>Called when the control is disposed.</summary>
         public virtual void OnDisponse()
         {

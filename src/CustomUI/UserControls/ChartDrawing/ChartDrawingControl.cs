@@ -76,7 +76,7 @@ namespace TALVIRIX.DesktopApp.CustomUI.UserControls.ChartDrawing
             return Task.FromResult(RenderBitmap());
         }
 
-        private Bitmap RenderBitmap(int width = 1100, int height = 780)
+        private Bitmap RenderBitmap(int width = PrintPageWidth, int height = PrintPageHeight)
         {
             var bmp = new Bitmap(width, height);
             using (var g = Graphics.FromImage(bmp))
